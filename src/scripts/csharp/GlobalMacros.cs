@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GScreen {
+	public static float width = Screen.width;
+	public static float height = Screen.height;
+}
