@@ -138,7 +138,7 @@ public class HudManager : MonoBehaviour, INinjaListener, ITouchListener {
     	
 		bool forrestUnlocked;
 		bool volcanoUnlocked;
-		if (GameModeManager.GAME_MODE == GameModeManager.GameMode.BALL_NIJIA) {
+		if (GameModeManager.GAME_MODE == GameModeManager.GameMode.TOUCH_MODE) {
     		forrestUnlocked = PersistentManager.FORREST_UNLOCKED;
     		volcanoUnlocked = PersistentManager.VOLCANO_UNLOCKED;
 		}
@@ -151,7 +151,7 @@ public class HudManager : MonoBehaviour, INinjaListener, ITouchListener {
     	if (!forrestUnlocked && GameManager.isVillage() && 
     				STATIC_POINTS >= GameContstants.FORREST_UNLOCKED_POINTS) {
     		
-    		if (GameModeManager.GAME_MODE == GameModeManager.GameMode.BALL_NIJIA) {
+    		if (GameModeManager.GAME_MODE == GameModeManager.GameMode.TOUCH_MODE) {
     			PersistentManager.UnlockEpisode(PersistentManager.FORREST_LOCK_PARAM);
     		}
     		else {
@@ -160,7 +160,7 @@ public class HudManager : MonoBehaviour, INinjaListener, ITouchListener {
     		
 			ShowNewEpisodeUnlocked();
 			
-    		if (GameModeManager.GAME_MODE == GameModeManager.GameMode.BALL_NIJIA) {		
+    		if (GameModeManager.GAME_MODE == GameModeManager.GameMode.TOUCH_MODE) {		
 				PersistentManager.SaveFloatValue(PersistentManager.VILLAGE_BEST_SCORE_PARAM, Points, true);
 				PersistentManager.SaveFloatValue(PersistentManager.VILLAGE_BEST_GRAVITY_PARAM, GravityLevel, true);
 			}
@@ -173,7 +173,7 @@ public class HudManager : MonoBehaviour, INinjaListener, ITouchListener {
     	if (!volcanoUnlocked && GameManager.isForrest() &&
     				STATIC_POINTS >= GameContstants.VOLCANO_UNLOCKED_POINTS ) {
     		
-    		if (GameModeManager.GAME_MODE == GameModeManager.GameMode.BALL_NIJIA) {
+    		if (GameModeManager.GAME_MODE == GameModeManager.GameMode.TOUCH_MODE) {
     			PersistentManager.UnlockEpisode(PersistentManager.VOLCANO_LOCK_PARAM);
     		}
     		else {
@@ -182,7 +182,7 @@ public class HudManager : MonoBehaviour, INinjaListener, ITouchListener {
     		
     		ShowNewEpisodeUnlocked();
 
-			if (GameModeManager.GAME_MODE == GameModeManager.GameMode.BALL_NIJIA) {		
+			if (GameModeManager.GAME_MODE == GameModeManager.GameMode.TOUCH_MODE) {		
 				PersistentManager.SaveFloatValue(PersistentManager.FORREST_BEST_SCORE_PARAM, Points, true);
 				PersistentManager.SaveFloatValue(PersistentManager.FORREST_BEST_GRAVITY_PARAM, GravityLevel, true);
 			}
@@ -288,7 +288,7 @@ public class HudManager : MonoBehaviour, INinjaListener, ITouchListener {
     
     public LanternBonusController GetLanternBonusController() {
     	foreach (ItemInBubbleWithActionController item in registertedItems) {
-    		if (item.itemType == ItemInBubbleWithActionController.ItemType.LANTERN_BONUS) {
+    		if (item.itemType == ItemInBubbleWithActionController.ItemType.LANTERN) {
     			return (LanternBonusController)item;
     		}
     	}

@@ -94,7 +94,7 @@ public class PortingHelper {
 		{
 			pos = new Vector3(X_Proportional(484), Y_Proportional(1240), 0);
 		}
-		else if(type == ItemInBubbleWithActionController.ItemType.SMOKE_STAR)
+		else if(type == ItemInBubbleWithActionController.ItemType.LANTERN)
 		{
 			pos = new Vector3(X_Proportional(559), Y_Proportional(1240), 0);
 		}

@@ -58,6 +58,8 @@ public class SplashManager : MonoBehaviour {
 	}
 	
 	void Start() {
+		musicManager = MusicManager.GetInstance();
+		musicManager.PlayMusic(false);
 		GameObject logo;
 		if(PortingHelper.isHD())
 		{

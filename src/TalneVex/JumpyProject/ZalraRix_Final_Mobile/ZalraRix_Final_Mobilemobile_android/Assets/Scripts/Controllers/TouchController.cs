@@ -85,7 +85,7 @@ public class TouchController : MonoBehaviour {
 			// Check if hitted object is ninja.
 			if (sp.tag == GameContstants.NINJA_TAG_NAME && touch.phase == TouchPhase.Began) {
 				// Get ninja's script and invoke Tap method
-				if (GameModeManager.GAME_MODE == GameMode.NORMAL) {
+				if (GameModeManager.GAME_MODE == GameModeManager.GameMode.TOUCH_MODE) {
 					sp.GetComponent<NinjaManager>().Tapped(touch.position);
 				}
 				

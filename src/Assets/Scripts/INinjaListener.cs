@@ -1,0 +1,6 @@
+public interface INinjaListener {
+	void NinjaHit();
+	void NinjaSpawned();
+	void NinjaImpaled();
+	void NinjaDestroyed();
+}

@@ -1,0 +1,3 @@
+public interface ITouchListener {
+	void Touched(TouchController.TouchObject touch);
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public interface IAttract {
+	void Attract(Vector3 ninjaPosition);
+}
