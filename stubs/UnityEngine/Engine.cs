@@ -40,8 +40,7 @@ namespace UnityEngine
 		// forgets every object, then loads the level
 		public static void Start(string level)
 		{
-			foreach (GameObject go in objects) go.destroyed = true;
-			objects.Clear();
+			foreach (GameObject go in objects.ToList()) DestroyNow(go);
 			routines.Clear();
 			destroyQueue.Clear();
 			contacts.Clear();
@@ -130,18 +129,16 @@ namespace UnityEngine
 		// Awake, once, for each script of the object and its children that is active and in the scene
 		internal static void Wake(GameObject root)
 		{
-			if (loading || root.prefab || root.destroyed) return;
 			foreach (GameObject go in root.Subtree().ToList())
-			{
-				foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToList())
-				{
-					if (!b.awoken && go.activeInHierarchy)
-					{
-						b.awoken = true;
-						Call(b, "Awake");
-					}
-				}
-			}
+				foreach (Component c in go.components.ToList()) Awaken(c);
+		}
+
+		internal static void Awaken(Component c)
+		{
+			MonoBehaviour b = c as MonoBehaviour;
+			if (b == null || b.awoken || loading || b.destroyed || b.gameObject.prefab || !b.gameObject.activeInHierarchy) return;
+			b.awoken = true;
+			Call(b, "Awake");
 		}
 
 		// a message is the method of that name on the most derived class declaring it, of any visibility

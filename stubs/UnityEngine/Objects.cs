@@ -56,6 +56,7 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public override bool Equals(object o) { return ReferenceEquals(this, o); }
 		public override int GetHashCode() { return id; }
+		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 	}
 
 	public sealed class GameObject : Object
@@ -113,7 +114,7 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component, new()
 		{
 			T c = (T)Attach(new T());
-			Engine.Wake(this);
+			Engine.Awaken(c);
 			return c;
 		}
 
