@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -10,11 +13,17 @@ static class Game
 {
 	public static StringWriter output;
 
+	// the game's statics as the program starts, before anything runs
+	static readonly Dictionary<FieldInfo, object> start = typeof(GameManager).Assembly.GetTypes()
+		.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+		.Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => f.GetValue(null));
+
 	// the game's statics as at start, cleared prefs, the splash woken, then the level loaded and started
-	public static void Boot(string level = null, GameModeManager.GameMode mode = GameModeManager.GameMode.TOUCH_MODE)
+	// (with a prefs file: what was saved there, as the player starting again)
+	public static void Boot(string level = null, GameModeManager.GameMode mode = GameModeManager.GameMode.TOUCH_MODE, string prefsFile = null)
 	{
-		foreach (Type t in typeof(GameManager).Assembly.GetTypes()) t.TypeInitializer?.Invoke(null, null);
-		PlayerPrefs.DeleteAll();
+		foreach (KeyValuePair<FieldInfo, object> field in start) field.Key.SetValue(null, field.Value);
+		PlayerPrefs.Open(prefsFile);
 		UnityEngine.Random.seed = 7;
 		output = new StringWriter();
 		Console.SetOut(output);
@@ -33,6 +42,16 @@ static class Game
 		foreach (string command in commands) Player.Execute(command);
 	}
 
+	public static GameObject Ninja()
+	{
+		return GameObject.FindWithTag("ninja");
+	}
+
+	public static HudManager Hud()
+	{
+		return Get<HudManager>("game_hud");
+	}
+
 	public static T Get<T>(string name) where T : class
 	{
 		return GameObject.Find(name).GetComponent<T>();
@@ -41,6 +60,19 @@ static class Game
 	public static string Shown(string name)
 	{
 		return Get<tk2dTextMesh>(name).shownText;
+	}
+
+	// a finger at that point, as the player's touch command
+	public static void Touch(float x, float y)
+	{
+		Run(string.Format(System.Globalization.CultureInfo.InvariantCulture, "touch {0} {1}", x, y));
+	}
+
+	// runs until the condition holds, at most the seconds given
+	public static bool Until(Func<bool> condition, float seconds = 20)
+	{
+		for (int n = 0; n < seconds / Engine.FrameTime && !condition(); n++) Engine.Frame();
+		return condition();
 	}
 
 	public static bool Printed(string text)

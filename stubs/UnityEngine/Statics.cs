@@ -67,7 +67,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
 		static string file;
 
-		// host: keeps the prefs in that file, reading what an earlier run saved there
+		// host: keeps the prefs in that file (null: in memory only), reading what an earlier run saved there
 		public static void Open(string path)
 		{
 			file = path;
