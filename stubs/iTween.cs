@@ -94,7 +94,7 @@ public class iTween : MonoBehaviour
 
 	void Apply(float p)
 	{
-		Vector3 v = Vector3.Lerp(from, to, p);
+		Vector3 v = p >= 1 ? to : Vector3.Lerp(from, to, p);
 		if (path != null)
 		{
 			float s = p * (path.Length - 1);

@@ -75,6 +75,13 @@ static class Game
 		return condition();
 	}
 
+	public static void Near(Vector3 expected, Vector3 actual)
+	{
+		Assert.Equal(expected.x, actual.x, 0.01f);
+		Assert.Equal(expected.y, actual.y, 0.01f);
+		Assert.Equal(expected.z, actual.z, 0.01f);
+	}
+
 	public static bool Printed(string text)
 	{
 		return output.ToString().Contains(text);
