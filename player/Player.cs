@@ -38,7 +38,10 @@ public static class Player
 			for (int n = (int)Math.Round(Number(arg) / Engine.FrameTime); n > 0 && !Engine.quit; n--) Engine.Frame();
 			break;
 		case "touch":
-			Touch(words.Length > 2 ? new Vector3(Number(arg), Number(words[2]), 0) : ScreenPoint(arg));
+			GameObject target = words.Length > 2 ? null : Named(arg, go => true);
+			if (words.Length > 2) Touch(new Vector3(Number(arg), Number(words[2]), 0));
+			else if (target == null) Console.WriteLine("no object " + arg);
+			else Touch(target.transform.position - GameObject.Find("main_camera").transform.position);
 			break;
 		case "press":
 			GameObject button = Named(arg, go => go.GetComponent<tk2dButton>() != null);
@@ -77,13 +80,6 @@ public static class Player
 	static GameObject Named(string prefix, Func<GameObject, bool> having)
 	{
 		return GameObject.FindObjectsOfType(typeof(GameObject)).Cast<GameObject>().FirstOrDefault(go => go.name.StartsWith(prefix) && having(go));
-	}
-
-	static Vector3 ScreenPoint(string name)
-	{
-		GameObject go = Named(name, g => true);
-		if (go == null) Console.WriteLine("no object " + name);
-		return go == null ? new Vector3(-1, -1, 0) : go.transform.position - GameObject.Find("main_camera").transform.position;
 	}
 
 	// a finger on the screen for one frame

@@ -306,6 +306,7 @@ namespace UnityEngine
 
 		public void Play()
 		{
+			if (clip == null) return;
 			isPlaying = true;
 			Console.WriteLine("sound: play " + clip.name + (loop ? " (loop)" : ""));
 		}
