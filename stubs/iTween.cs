@@ -9,7 +9,7 @@ using UnityEngine;
 public class iTween : MonoBehaviour
 {
 	public enum EaseType { linear, easeInQuad, easeOutQuad, easeInOutQuad, easeInQuart, easeOutQuart, easeInQuint, easeOutQuint, easeInOutQuint, easeInOutSine, easeInCirc, easeOutCirc, easeOutElastic }
-	public enum LoopType { none, loop, pingPong }
+	public enum LoopType { none, pingPong }
 
 	string kind;
 	Hashtable args;
@@ -80,10 +80,10 @@ public class iTween : MonoBehaviour
 		}
 		Apply(back ? 0 : 1);
 		LoopType loop = args.ContainsKey("looptype") ? (LoopType)args["looptype"] : LoopType.none;
-		if (loop != LoopType.none)
+		if (loop == LoopType.pingPong)
 		{
 			elapsed = delay;
-			back = loop == LoopType.pingPong && !back;
+			back = !back;
 			return;
 		}
 		Halt();
