@@ -247,12 +247,19 @@ namespace UnityEngine
 		}
 
 		// The collider's box in the world: x/y only, as the game's layers differ in z.
-		internal static bool Contains(BoxCollider c, float x, float y, float halfW, float halfH)
+		static void Box(BoxCollider c, out Vector3 center, out Vector3 half)
 		{
 			Vector3 scale = c.transform.lossyScale;
-			Vector3 center = c.transform.position + Vector3.Scale(c.center, scale);
-			return Math.Abs(center.x - x) <= Math.Abs(c.size.x * scale.x) / 2 + halfW
-				&& Math.Abs(center.y - y) <= Math.Abs(c.size.y * scale.y) / 2 + halfH;
+			center = c.transform.position + Vector3.Scale(c.center, scale);
+			half = new Vector3(Math.Abs(c.size.x * scale.x) / 2, Math.Abs(c.size.y * scale.y) / 2, 0);
+		}
+
+		// whether the collider's box meets a box of that half size around the point
+		internal static bool Overlaps(BoxCollider c, Vector3 point, Vector3 half)
+		{
+			Vector3 center, own;
+			Box(c, out center, out own);
+			return Math.Abs(center.x - point.x) <= own.x + half.x && Math.Abs(center.y - point.y) <= own.y + half.y;
 		}
 
 		internal static List<BoxCollider> Colliders()
@@ -278,11 +285,11 @@ namespace UnityEngine
 				List<GameObject> own = rb.gameObject.Subtree().ToList();
 				foreach (BoxCollider a in colliders.Where(c => own.Contains(c.gameObject)))
 				{
-					Vector3 scale = a.transform.lossyScale;
-					Vector3 center = a.transform.position + Vector3.Scale(a.center, scale);
+					Vector3 center, half;
+					Box(a, out center, out half);
 					foreach (BoxCollider b in colliders.Where(c => !own.Contains(c.gameObject)))
 					{
-						if (!Contains(b, center.x, center.y, Math.Abs(a.size.x * scale.x) / 2, Math.Abs(a.size.y * scale.y) / 2)) continue;
+						if (!Overlaps(b, center, half)) continue;
 						long key = Math.Min(a.id, b.id) * 100000000L + Math.Max(a.id, b.id);
 						if (now.Add(key) && !contacts.Contains(key)) enters.Add(new KeyValuePair<BoxCollider, BoxCollider>(a, b));
 					}

@@ -116,7 +116,7 @@ namespace UnityEngine
 		{
 			hitInfo = new RaycastHit
 			{
-				collider = Engine.Colliders().Where(c => Engine.Contains(c, ray.origin.x, ray.origin.y, 0, 0))
+				collider = Engine.Colliders().Where(c => Engine.Overlaps(c, ray.origin, Vector3.zero))
 					.OrderBy(c => c.transform.position.z).FirstOrDefault()
 			};
 			return hitInfo.collider != null;
