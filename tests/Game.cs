@@ -47,6 +47,20 @@ static class Game
 		return GameObject.FindWithTag("ninja");
 	}
 
+	// the ninja still at that point, in a gravity that keeps it about there
+	public static void Hold(float x, float y, float gravity = 0)
+	{
+		Physics.gravity = new Vector3(0, gravity, 0);
+		Ninja().rigidbody.velocity = Vector3.zero;
+		Ninja().transform.position = new Vector3(x, y, 130);
+	}
+
+	// the points made, counted up on the HUD or still to come
+	public static int Points()
+	{
+		return Hud().Points + Hud().PointsToAppend;
+	}
+
 	public static HudManager Hud()
 	{
 		return Get<HudManager>("game_hud");

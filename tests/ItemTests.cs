@@ -18,14 +18,6 @@ public class ItemTests
 		ninja = Game.Ninja().GetComponent<NinjaManager>();
 	}
 
-	// the ninja still at that point, in a gravity that keeps it about there
-	static void Hold(float x, float y, float gravity = 0)
-	{
-		Physics.gravity = new Vector3(0, gravity, 0);
-		ninja.rigidbody.velocity = Vector3.zero;
-		ninja.transform.position = new Vector3(x, y, 130);
-	}
-
 	static int Count(string name)
 	{
 		return GameObject.FindObjectsOfType(typeof(GameObject)).Count(o => o.name == name + "(Clone)");
@@ -59,30 +51,25 @@ public class ItemTests
 		return item;
 	}
 
-	static int Points()
-	{
-		return Game.Hud().Points + Game.Hud().PointsToAppend;
-	}
-
 	[Fact]
 	public void MagnetPullsTheCoinsOnScreenToTheNinja()
 	{
 		Play("village_game");
 		Assert.True(Game.Until(() => spawner.getAttactiveItems().Count >= 2, 10));
-		Hold(400, 300);
-		int points = Points(), coins = spawner.getAttactiveItems().Sum(c => c.GetComponent<CoinController>().CoinPoints);
+		Game.Hold(400, 300);
+		int points = Game.Points(), coins = spawner.getAttactiveItems().Sum(c => c.GetComponent<CoinController>().CoinPoints);
 		Catch(spawner.magnetPrefab);
 		Assert.True(Game.Printed("sound: magnet"));
 		Game.Run("wait 0.4");
 		Assert.Empty(spawner.getAttactiveItems());
-		Assert.Equal(points + coins, Points());
+		Assert.Equal(points + coins, Game.Points());
 	}
 
 	[Fact]
 	public void PurseStartsACoinBloom()
 	{
 		Play("village_game");
-		Hold(400, 300);
+		Game.Hold(400, 300);
 		Catch(spawner.pursePrefab);
 		Assert.True(spawner.CoinBloom);
 		Assert.True(Game.Until(() => GameObject.Find("coin_bloomer(Clone)") != null, 4.5f));
@@ -97,7 +84,7 @@ public class ItemTests
 	public void HeartAddsALifeAndFliesToTheHud()
 	{
 		Play("village_game");
-		Hold(400, 600);
+		Game.Hold(400, 600);
 		GameObject heart = Catch(spawner.heartPrefab);
 		Assert.Equal("4", Game.Shown("life_value"));
 		Game.Run("wait 1.1");
@@ -108,7 +95,7 @@ public class ItemTests
 	public void LanternBonusLetsTouchesPlaceLanternsWorthPoints()
 	{
 		Play("village_game");
-		Hold(400, 600);
+		Game.Hold(400, 600);
 		GameObject bonus = Spawn(spawner.lanternBonusPrefab, ninja.transform.position);
 		bonus.GetComponent<LanternBonusController>().LanternNum = 3;
 		Game.Run("wait 1.6");
@@ -128,10 +115,10 @@ public class ItemTests
 		Assert.True(bonus == null);
 		Assert.False(spawner.LanternEnabled);
 
-		int points = Points();
-		Hold(150, 300);
+		int points = Game.Points();
+		Game.Hold(150, 300);
 		Game.Run("wait 0.1");
-		Assert.Equal(points + 15, Points());
+		Assert.Equal(points + 15, Game.Points());
 	}
 
 	[Fact]
@@ -141,7 +128,7 @@ public class ItemTests
 		{
 			Play(level);
 			if (level == "village_game") PlayerPrefs.SetInt("lantern_tutorial_shown", 2);
-			Hold(400, 600);
+			Game.Hold(400, 600);
 			Catch(spawner.lanternBonusPrefab).GetComponent<LanternBonusController>().LanternNum = 5;
 			Game.Run("wait 1.6");
 			Assert.Null(GameObject.Find("lantern_tutorial(Clone)"));
@@ -154,7 +141,7 @@ public class ItemTests
 	public void HeavyDoublesTheWeightForAWhile()
 	{
 		Play("village_game");
-		Hold(400, 600, -1);
+		Game.Hold(400, 600, -1);
 		GameObject heavy = Catch(spawner.heavyPrefab);
 		Assert.Equal(6, ninja.rigidbody.mass);
 		Assert.True(ninja.Heavy);
@@ -170,7 +157,7 @@ public class ItemTests
 	public void BeerMakesTheNinjaDrunkAndGravityOffCancelsIt()
 	{
 		Play("forrest_game");
-		Hold(400, 600);
+		Game.Hold(400, 600);
 		Catch(spawner.beerPrefab);
 		Assert.True(ninja.Drunk);
 		Assert.True(GameObject.Find("ninja_drunk_sprite").renderer.enabled);
@@ -179,7 +166,7 @@ public class ItemTests
 		Game.Run("wait 0.04");
 		Assert.True(ninja.rigidbody.velocity.x < 0);
 
-		Hold(400, 600, -1);
+		Game.Hold(400, 600, -1);
 		Catch(spawner.gravityOffPrefab);
 		Assert.False(ninja.Drunk);
 		Assert.True(ninja.GravityOff);
@@ -199,7 +186,7 @@ public class ItemTests
 	public void GravityOffLastsAWhile()
 	{
 		Play("volcano_game");
-		Hold(400, 600, -1);
+		Game.Hold(400, 600, -1);
 		Catch(spawner.gravityOffPrefab);
 		Assert.Equal(Vector3.zero, Physics.gravity);
 		Game.Run("wait 6.7");
@@ -213,7 +200,7 @@ public class ItemTests
 	public void BurgerGrowsTheNinjaForAWhile()
 	{
 		Play("village_game");
-		Hold(400, 600);
+		Game.Hold(400, 600);
 		Catch(spawner.burgerPrefab);
 		Game.Run("wait 1.1");
 		Game.Near(new Vector3(1.5f, 1.5f, 1.5f), ninja.transform.localScale);
@@ -225,7 +212,7 @@ public class ItemTests
 	public void FanBringsAnAirTunnelThatBlowsTheNinjaSideways()
 	{
 		Play("forrest_game");
-		Hold(400, 300);
+		Game.Hold(400, 300);
 		Catch(spawner.fanPrefab);
 		GameObject tunnel = GameObject.Find("air_tunnel(Clone)");
 		AirTunnelController air = tunnel.GetComponent<AirTunnelController>();
@@ -233,7 +220,7 @@ public class ItemTests
 		Assert.Equal(400, tunnel.transform.position.x);
 		Game.Run("wait 0.1");
 		Assert.Equal(0, Physics.gravity.x);
-		Hold(400, tunnel.transform.position.y);
+		Game.Hold(400, tunnel.transform.position.y);
 		Game.Run("wait 0.3");
 		Assert.Equal(air.Left, Physics.gravity.x > 1000);
 		Assert.Equal(air.Left, ninja.rigidbody.velocity.x > 0);
@@ -246,22 +233,22 @@ public class ItemTests
 	public void ArmorTakesFourHitsBeforeTheSpikesKill()
 	{
 		Play("volcano_game");
-		Hold(400, 600);
+		Game.Hold(400, 600);
 		ItemSpawnManager.ARMOR_SPAWNED = true;
 		Catch(spawner.armorPrefab);
 		string[] pieces = { "armlet_left", "armlet_right", "mask", "helmet" };
 		Assert.All(pieces, p => Assert.NotNull(GameObject.Find(p)));
 		for (int hit = 0; hit < 4; hit++)
 		{
-			Hold(400, 120);
+			Game.Hold(400, 120);
 			Game.Run("wait 0.04");
-			Hold(400, 600);
+			Game.Hold(400, 600);
 			Game.Run("wait 0.04");
 			Assert.Null(GameObject.Find(pieces[hit]));
 			Assert.Equal("3", Game.Shown("life_value"));
 		}
 		Assert.False(ItemSpawnManager.ARMOR_SPAWNED);
-		Hold(400, 120);
+		Game.Hold(400, 120);
 		Game.Run("wait 0.04");
 		Assert.Equal("2", Game.Shown("life_value"));
 	}
@@ -270,7 +257,7 @@ public class ItemTests
 	public void ShurikenWarnsEntersWaitsLeavesAndKills()
 	{
 		Play("volcano_game");
-		Hold(400, 600);
+		Game.Hold(400, 600);
 		GameObject shuriken = Spawn(spawner.shurikenPrefab, new Vector3(400, 700, 120));
 		Assert.NotNull(GameObject.Find("exclamation_mark(Clone)"));
 		Game.Run("wait 5.1");
@@ -284,7 +271,7 @@ public class ItemTests
 
 		shuriken = Spawn(spawner.shurikenPrefab, Vector3.zero);
 		Game.Run("wait 5.1");
-		Hold(shuriken.transform.position.x, shuriken.transform.position.y);
+		Game.Hold(shuriken.transform.position.x, shuriken.transform.position.y);
 		Game.Run("wait 0.04");
 		Assert.Equal("2", Game.Shown("life_value"));
 		Assert.False(ninja.Alive);
@@ -294,7 +281,7 @@ public class ItemTests
 	public void BrickPlatformsCrossTheScreen()
 	{
 		Play("volcano_game");
-		Hold(400, 600);
+		Game.Hold(400, 600);
 		GameObject platform = Spawn(spawner.brickPlatform2Prefab, new Vector3(400, 600, 132));
 		Game.Run("wait 0.04");
 		float x = platform.transform.position.x;
@@ -302,7 +289,7 @@ public class ItemTests
 		Game.Run("wait 2");
 		Assert.Equal(100, Mathf.Abs(platform.transform.position.x - x), 0);
 		Vector3 brick = platform.GetComponentInChildren<SingleBrickController>().transform.position;
-		Hold(brick.x, brick.y);
+		Game.Hold(brick.x, brick.y);
 		Game.Run("wait 0.04");
 		Assert.True(Game.Printed("sound: lantern"));
 		Assert.True(Game.Until(() => platform == null, 40));
@@ -312,24 +299,24 @@ public class ItemTests
 	public void GoldBarTakesThreeHitsForThreeHundredPoints()
 	{
 		Play("village_game");
-		Hold(400, 300);
+		Game.Hold(400, 300);
 		spawner.SpawnGoldBar();
 		spawner.SpawnGoldBar();
 		Assert.Single(GameObject.FindObjectsOfType(typeof(GoldBarController)));
 		GameObject bar = GameObject.Find("gold_bar(Clone)");
 		Game.Run("wait 0.04");
 		Assert.True(Game.Until(() => bar.transform.position.x > 150 && bar.transform.position.x < 650, 15));
-		int points = Points();
+		int points = Game.Points();
 		for (int left = 3; left >= 1; left--)
 		{
 			Assert.Equal(new[] { "gold_" + left, "gold_bar_" + left }, bar.GetComponentsInChildren<tk2dSprite>().Select(s => s.name));
-			Hold(bar.transform.position.x, bar.transform.position.y);
+			Game.Hold(bar.transform.position.x, bar.transform.position.y);
 			Game.Run("wait 0.04");
-			Hold(bar.transform.position.x, bar.transform.position.y - 150);
+			Game.Hold(bar.transform.position.x, bar.transform.position.y - 150);
 			Game.Run("wait 0.04");
 		}
 		Assert.True(Game.Until(() => bar == null, 1));
-		Assert.Equal(points + 300, Points());
+		Assert.Equal(points + 300, Game.Points());
 		Assert.Equal("^5WELL DONE !", Game.Shown("combo_text"));
 		Assert.False(ItemSpawnManager.GOLD_BAR_SPAWNED);
 	}
@@ -354,10 +341,10 @@ public class ItemTests
 	{
 		Play("village_game");
 		Transform eyes = GameObject.Find("dragon_eyes").transform;
-		Hold(800, 1280);
+		Game.Hold(800, 1280);
 		Game.Run("wait 0.02");
 		Game.Near(new Vector3(405, 905, 250), eyes.position);
-		Hold(-60, 600);
+		Game.Hold(-60, 600);
 		Game.Run("wait 0.1");
 		Game.Near(new Vector3(400, 900, 250), eyes.position);
 		Vector3 dragonfly = GameObject.Find("dragonfly").transform.position;
@@ -369,7 +356,7 @@ public class ItemTests
 	public void EachTapPuffsStars()
 	{
 		Play("village_game");
-		Hold(400, 600);
+		Game.Hold(400, 600);
 		Game.Touch(400, 600);
 		Assert.Equal(8, GameObject.FindObjectsOfType(typeof(GameObject)).Count(o => o.name == "puff_star(Clone)"));
 		Assert.NotNull(GameObject.Find("puff(Clone)"));
@@ -385,20 +372,20 @@ public class ItemTests
 		Play("village_game", GameModeManager.GameMode.PAD_MODE);
 		Transform paddle = GameObject.Find("paddle(Clone)").transform;
 		Assert.Equal(new Vector3(400, 280, 130), paddle.position);
-		Hold(100, 900);
+		Game.Hold(100, 900);
 		Game.Run("tilt 0.5", "wait 0.1");
 		Assert.Equal(350, paddle.position.x, 2);
 		Game.Run("tilt -1", "wait 3");
 		Assert.Equal(700, paddle.position.x);
 
 		Game.Run("tilt 0");
-		Hold(700, 360);
+		Game.Hold(700, 360);
 		ninja.rigidbody.velocity = new Vector3(0, -300, 0);
 		Game.Run("wait 0.1");
 		Assert.True(ninja.rigidbody.velocity.y > 0);
 		Assert.True(Game.Printed("sound: lantern"));
 
-		Hold(900, 600);
+		Game.Hold(900, 600);
 		Game.Run("tilt 1", "wait 0.1");
 		Assert.Equal(new Vector3(400, 280, 130), paddle.position);
 	}
@@ -407,7 +394,7 @@ public class ItemTests
 	public void ItemsWaitForTheirPoints()
 	{
 		Play("village_game");
-		Hold(400, 300);
+		Game.Hold(400, 300);
 		string[] kinds = { "purse", "lantern_bonus", "beer", "magnet", "heart", "heavy", "burger" };
 		Action cutWaits = () => SpawnParams.SPAWN_PURSE = SpawnParams.SPAWN_LANTERN = SpawnParams.SPAWN_DEP_OBST
 			= SpawnParams.SPAWN_MAGNET = SpawnParams.SPAWN_HEART = SpawnParams.SPAWN_HEAVY = SpawnParams.SPAWN_DEP_BONUS = 0;
@@ -433,21 +420,21 @@ public class ItemTests
 		string[] others = { "armor_item", "brick_platform_1", "brick_platform_2", "brick_platform_3" };
 
 		Play("village_game");
-		Hold(400, 300);
+		Game.Hold(400, 300);
 		HudManager.STATIC_POINTS = 600;
 		Assert.Equal(new[] { "beer", "beer" }, Spawned(2, cutObstacle, obstacles));
 		Assert.Equal(new[] { "burger", "burger" }, Spawned(2, cutBonus, bonuses));
 		Assert.Equal(new string[] { null }, Spawned(1, cutOthers, others));
 
 		Play("forrest_game");
-		Hold(400, 300);
+		Game.Hold(400, 300);
 		HudManager.STATIC_POINTS = 600;
 		Assert.Equal(new[] { "fan", "beer", "fan" }, Spawned(3, cutObstacle, obstacles));
 		Assert.Equal(new[] { "burger", "gravity_off", "burger" }, Spawned(3, cutBonus, bonuses));
 		Assert.StartsWith("brick_platform_", Spawned(1, cutOthers, others)[0]);
 
 		Play("volcano_game");
-		Hold(400, 300);
+		Game.Hold(400, 300);
 		HudManager.STATIC_POINTS = 600;
 		Assert.Equal(new[] { "shuriken", "beer", "shuriken", "fan", "shuriken" }, Spawned(5, cutObstacle, obstacles));
 		Assert.Equal(new[] { "burger", "gravity_off" }, Spawned(2, cutBonus, bonuses));
@@ -458,7 +445,7 @@ public class ItemTests
 	public void OneLanternArmorAndGoldBarAtATime()
 	{
 		Play("volcano_game");
-		Hold(400, 300);
+		Game.Hold(400, 300);
 		HudManager.STATIC_POINTS = 150;
 		Assert.Equal(new[] { "lantern_bonus", null }, Spawned(2, () => SpawnParams.SPAWN_LANTERN = 0, "lantern_bonus"));
 		Assert.Equal(new[] { "armor_item", null }, Spawned(2, () => SpawnParams.SPAWN_ARMOR = 0, "armor_item"));
@@ -473,12 +460,12 @@ public class ItemTests
 	public void ImpalementClearsTheItemsUntilTheNextNinja()
 	{
 		Play("volcano_game");
-		Hold(400, 300);
+		Game.Hold(400, 300);
 		Assert.True(Game.Until(() => spawner.getAttactiveItems().Count > 0, 5));
 		spawner.SpawnGoldBar();
 		ItemSpawnManager.LANTERN_SPAWNED = ItemSpawnManager.ARMOR_SPAWNED = true;
 		spawner.LanternEnabled = spawner.CoinBloom = true;
-		Hold(400, 100, -500);
+		Game.Hold(400, 100, -500);
 		Game.Run("wait 0.04");
 		Assert.Equal("2", Game.Shown("life_value"));
 		Assert.Empty(spawner.getAttactiveItems());

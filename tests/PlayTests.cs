@@ -30,8 +30,7 @@ public class PlayTests
 		Assert.Equal(force + GameContstants.FORCE_INCREMENT_VALUE, GameContstants.FORCE_VALUE_);
 
 		GameObject ninja = Game.Ninja();
-		ninja.transform.position = new Vector3(400, 300, 130);
-		ninja.rigidbody.velocity = Vector3.zero;
+		Game.Hold(400, 300, Physics.gravity.y);
 		Assert.True(Game.Until(() => Game.Shown("life_value") == "2"));
 		Assert.False(ninja.GetComponent<NinjaManager>().Alive);
 		Assert.True(Game.Until(() => Game.Ninja() != null && Game.Ninja() != ninja, 3));
@@ -82,9 +81,7 @@ public class PlayTests
 		CoinController[] coins = GameObject.FindObjectsOfType(typeof(CoinController)).Cast<CoinController>().Take(3).ToArray();
 		int caught = coins.Sum(c => c.CoinPoints);
 		// the ninja held still below where coins spawn
-		Physics.gravity = Vector3.zero;
-		Game.Ninja().rigidbody.velocity = Vector3.zero;
-		Game.Ninja().transform.position = new Vector3(400, 300, 130);
+		Game.Hold(400, 300);
 		foreach (CoinController coin in coins) coin.transform.position = Game.Ninja().transform.position;
 		Game.Run("wait 0.1");
 		Assert.True(coins.All(c => c == null));
@@ -132,7 +129,7 @@ public class PlayTests
 		Game.Hud().PointsToAppend = 40;
 		Assert.True(Game.Until(() => GameObject.Find("game_over_menu") != null));
 		Assert.Null(GameObject.Find("pause"));
-		int score = Game.Hud().Points + Game.Hud().PointsToAppend;
+		int score = Game.Points();
 		Assert.True(score >= 40);
 		Game.Run("wait 3.5");
 		Assert.Equal("SCORE " + score, Game.Shown("score_value"));
@@ -184,13 +181,13 @@ public class PlayTests
 			PlayerPrefs.SetInt("rate_appear", 5);
 			Assert.True(Game.Until(() => GameObject.Find("rating_menu") != null));
 			Assert.Null(Game.Ninja());
-			int points = Game.Hud().Points + Game.Hud().PointsToAppend;
+			int points = Game.Points();
 			Game.Run("press " + button, "wait 0.6");
 			Assert.Null(GameObject.Find("rating_menu"));
 			Assert.NotNull(Game.Ninja());
 			bool rated = button == "btn_rate";
 			Assert.Equal(rated, Game.Printed("open url: market://details?id=com.example.game"));
-			Assert.Equal(points + (rated ? 1000 : 0), Game.Hud().Points + Game.Hud().PointsToAppend);
+			Assert.Equal(points + (rated ? 1000 : 0), Game.Points());
 			Assert.Equal(rated, GameObject.Find("combo(Clone)") != null);
 			Assert.Equal(rated ? 1 : 0, PlayerPrefs.GetInt("app_rated", 0));
 		}
