@@ -338,7 +338,9 @@ public static class Scenes
 	{
 		GameObject ninja = Obj("ninja");
 		ninja.tag = "ninja";
-		Add<Rigidbody>(ninja).mass = 3;
+		Rigidbody body = Add<Rigidbody>(ninja);
+		body.mass = 3;
+		body.drag = 1;
 		Box(ninja, 100, 100);
 		S("ninja_sprite", ninja, 100, 100);
 		S("ninja_drunk_sprite", ninja, 100, 100);

@@ -20,14 +20,14 @@ static class Game
 
 	// the game's statics as at start, cleared prefs, the splash woken, then the level loaded and started
 	// (with a prefs file: what was saved there, as the player starting again)
-	public static void Boot(string level = null, GameModeManager.GameMode mode = GameModeManager.GameMode.TOUCH_MODE, string prefsFile = null)
+	public static void Boot(string level = null, GameModeManager.GameMode mode = GameModeManager.GameMode.TOUCH_MODE, string prefsFile = null, int width = 800, int height = 1280)
 	{
 		foreach (KeyValuePair<FieldInfo, object> field in start) field.Key.SetValue(null, field.Value);
 		PlayerPrefs.Open(prefsFile);
 		UnityEngine.Random.seed = 7;
 		output = new StringWriter();
 		Console.SetOut(output);
-		Player.Start(800, 1280);
+		Player.Start(width, height);
 		GameModeManager.GAME_MODE = mode;
 		if (level != null)
 		{

@@ -38,6 +38,16 @@ public class PlayTests
 	}
 
 	[Fact]
+	public void OnASmallScreenANewNinjaStaysOnTheScreenUntilItFalls()
+	{
+		Game.Boot("village_game", width: 480, height: 800);
+		Assert.True(Game.Until(() => Game.Ninja() != null));
+		GameObject ninja = Game.Ninja();
+		Assert.True(Game.Until(() => ninja == null || ninja.rigidbody.velocity.y < 0, 3));
+		Assert.True(ninja != null && ninja.transform.position.y < 800);
+	}
+
+	[Fact]
 	public void LeavingTheScreenBringsTheNextNinjaWithoutLosingALife()
 	{
 		Game.Boot("village_game");

@@ -267,7 +267,7 @@ namespace UnityEngine
 			return objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<BoxCollider>()).ToList();
 		}
 
-		// gravity and forces move each rigidbody; a new overlap of its colliders with another is an enter
+		// gravity and forces move each rigidbody, its drag slowing it; a new overlap of its colliders with another is an enter
 		static void PhysicsStep(float dt)
 		{
 			List<BoxCollider> colliders = Colliders();
@@ -278,6 +278,7 @@ namespace UnityEngine
 			{
 				rb.velocity = rb.velocity + (Physics.gravity + rb.force / rb.mass) * dt;
 				rb.force = Vector3.zero;
+				rb.velocity = rb.velocity * Math.Max(0, 1 - rb.drag * dt);
 				rb.transform.position = rb.transform.position + rb.velocity * dt;
 			}
 			foreach (Rigidbody rb in bodies)
