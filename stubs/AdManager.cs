@@ -5,7 +5,6 @@ using UnityEngine;
 public class AdManager : MonoBehaviour
 {
 	public static bool ADS_ENABLED;
-	static bool hidden;
 
 	void Awake()
 	{
@@ -13,9 +12,9 @@ public class AdManager : MonoBehaviour
 		ADS_ENABLED = PersistentManager.GetAdEnabled();
 	}
 
+	// no banner to hide or show
 	public static void HideAd(bool hide)
 	{
-		hidden = hide;
 	}
 
 	// the height of the banner shown: none here

@@ -73,7 +73,7 @@ namespace UnityEngine
 			Time.deltaTime = FrameTime * Time.timeScale;
 			clock += 0.02 * Time.timeScale;
 
-			foreach (MonoBehaviour b in Behaviours())
+			foreach (MonoBehaviour b in Active<MonoBehaviour>())
 			{
 				if (!b.started && Live(b))
 				{
@@ -83,10 +83,10 @@ namespace UnityEngine
 			}
 			if (Time.timeScale > 0 && Time.fixedDeltaTime > 0)
 			{
-				foreach (MonoBehaviour b in Behaviours()) if (b.started && Live(b)) Call(b, "FixedUpdate");
+				foreach (MonoBehaviour b in Active<MonoBehaviour>()) if (b.started && Live(b)) Call(b, "FixedUpdate");
 				PhysicsStep(Time.fixedDeltaTime);
 			}
-			foreach (MonoBehaviour b in Behaviours()) if (b.started && Live(b)) Call(b, "Update");
+			foreach (MonoBehaviour b in Active<MonoBehaviour>()) if (b.started && Live(b)) Call(b, "Update");
 
 			foreach (Routine r in routines.ToList())
 			{
@@ -103,9 +103,10 @@ namespace UnityEngine
 			if (pendingLevel != null) Load();
 		}
 
-		static List<MonoBehaviour> Behaviours()
+		// the components of that type on the active objects in the scene
+		internal static List<T> Active<T>()
 		{
-			return objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<MonoBehaviour>()).ToList();
+			return objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<T>()).ToList();
 		}
 
 		static bool Live(MonoBehaviour b)
@@ -262,16 +263,11 @@ namespace UnityEngine
 			return Math.Abs(center.x - point.x) <= own.x + half.x && Math.Abs(center.y - point.y) <= own.y + half.y;
 		}
 
-		internal static List<BoxCollider> Colliders()
-		{
-			return objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<BoxCollider>()).ToList();
-		}
-
 		// gravity and forces move each rigidbody, its drag slowing it; a new overlap of its colliders with another is an enter
 		static void PhysicsStep(float dt)
 		{
-			List<BoxCollider> colliders = Colliders();
-			List<Rigidbody> bodies = objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<Rigidbody>()).ToList();
+			List<BoxCollider> colliders = Active<BoxCollider>();
+			List<Rigidbody> bodies = Active<Rigidbody>();
 			List<KeyValuePair<BoxCollider, BoxCollider>> enters = new List<KeyValuePair<BoxCollider, BoxCollider>>();
 			HashSet<long> now = new HashSet<long>();
 			foreach (Rigidbody rb in bodies)

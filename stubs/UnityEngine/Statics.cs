@@ -116,7 +116,7 @@ namespace UnityEngine
 		{
 			hitInfo = new RaycastHit
 			{
-				collider = Engine.Colliders().Where(c => Engine.Overlaps(c, ray.origin, Vector3.zero))
+				collider = Engine.Active<BoxCollider>().Where(c => Engine.Overlaps(c, ray.origin, Vector3.zero))
 					.OrderBy(c => c.transform.position.z).FirstOrDefault()
 			};
 			return hitInfo.collider != null;
