@@ -358,7 +358,7 @@ public class ItemTests
 		Play("village_game");
 		Game.Hold(400, 600);
 		Game.Touch(400, 600);
-		Assert.Equal(8, GameObject.FindObjectsOfType(typeof(GameObject)).Count(o => o.name == "puff_star(Clone)"));
+		Assert.Equal(8, Count("puff_star"));
 		Assert.NotNull(GameObject.Find("puff(Clone)"));
 		Game.Run("wait 0.3");
 		Assert.Null(GameObject.Find("puff_star(Clone)"));
