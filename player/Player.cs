@@ -56,8 +56,10 @@ public static class Player
 			Input.acceleration = new Vector3(0, Number(arg), 0);
 			break;
 		case "back":
+			// held for one frame, let go in the next
 			Input.heldKeys.Add(KeyCode.Escape);
 			Engine.Frame();
+			if (!Engine.quit) Engine.Frame();
 			break;
 		case "show":
 			Show(arg);

@@ -22,8 +22,10 @@ namespace UnityEngine
 		public static Vector3 mousePosition;
 		public static Vector3 acceleration;
 		public static readonly HashSet<KeyCode> heldKeys = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> keysHeldLastFrame = new HashSet<KeyCode>();
 
 		public static bool GetKey(KeyCode key) { return heldKeys.Contains(key); }
+		public static bool GetKeyDown(KeyCode key) { return heldKeys.Contains(key) && !keysHeldLastFrame.Contains(key); }
 
 		// Android simulates the mouse with touches: Fire1 goes down as a touch begins and up as it ends
 		public static bool GetButtonDown(string buttonName) { return touches.Any(t => t.phase == TouchPhase.Began); }
@@ -32,6 +34,8 @@ namespace UnityEngine
 		internal static void EndFrame()
 		{
 			touches = new Touch[0];
+			keysHeldLastFrame.Clear();
+			keysHeldLastFrame.UnionWith(heldKeys);
 			heldKeys.Clear();
 		}
 	}
