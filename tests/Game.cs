@@ -82,6 +82,16 @@ static class Game
 		Run(string.Format(System.Globalization.CultureInfo.InvariantCulture, "touch {0} {1}", x, y));
 	}
 
+	// Android's back key held down over that many frames
+	public static void HoldBack(int frames)
+	{
+		for (int n = 0; n < frames; n++)
+		{
+			Input.heldKeys.Add(KeyCode.Escape);
+			Engine.Frame();
+		}
+	}
+
 	// runs until the condition holds, at most the seconds given
 	public static bool Until(Func<bool> condition, float seconds = 20)
 	{

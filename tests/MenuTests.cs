@@ -21,6 +21,12 @@ public class MenuTests
 		Game.Run("wait 1.5");
 		Assert.Equal("main_menu_hd", Application.loadedLevelName);
 		Assert.True(Game.Printed("sound: play game_theme (loop)"));
+
+		// the splash again keeps the one music manager and its theme
+		Application.LoadLevel("splash");
+		Game.Run("wait 0.1");
+		Assert.Single(Object.FindObjectsOfType(typeof(MusicManager)));
+		Assert.Equal(2, Game.output.ToString().Split("sound: play game_theme").Length);
 	}
 
 	[Fact]
@@ -46,6 +52,12 @@ public class MenuTests
 		Assert.Equal(-800, CameraX());
 		Game.Run("back", "wait 1.1");
 		Assert.Equal(0, CameraX());
+		Game.Run("press option_button", "wait 1.6");
+		int mark = Game.output.ToString().Length;
+		Game.HoldBack(5);
+		Game.Run("wait 1.1");
+		Assert.Equal(0, CameraX());
+		Assert.Equal(2, Game.output.ToString().Substring(mark).Split("GoBack !!").Length);
 		Assert.False(Engine.quit);
 		Game.Run("press play_button", "wait 0.6");
 		Assert.Equal("mode_selection_hd", Application.loadedLevelName);
@@ -63,6 +75,9 @@ public class MenuTests
 		Assert.Equal(0, PersistentManager.GetMusic());
 		Assert.Equal(0, PersistentManager.GetSound());
 		Assert.True(Game.Printed("sound: pause game_theme"));
+		int paused = Game.output.ToString().Length;
+		MusicManager.GetInstance().ResumeMusic();
+		Assert.DoesNotContain("sound: play", Game.output.ToString().Substring(paused));
 		Game.Run("press play_button", "wait 0.6");
 		Assert.False(Game.Printed("sound: whip"));
 
@@ -128,5 +143,9 @@ public class MenuTests
 		Game.Boot("tutorial");
 		Game.Run("press btn_back", "wait 0.1");
 		Assert.Equal("episode_selection_hd", Application.loadedLevelName);
+		Game.Boot("tutorial");
+		Game.HoldBack(5);
+		Assert.Equal("episode_selection_hd", Application.loadedLevelName);
+		Assert.False(Engine.quit);
 	}
 }

@@ -29,6 +29,13 @@ public class PlayTests
 		Assert.Equal(gravity - 1, Physics.gravity.y);
 		Assert.Equal(force + GameContstants.FORCE_INCREMENT_VALUE, GameContstants.FORCE_VALUE_);
 
+		// a second finger begins on the ninja as the first lifts elsewhere
+		at = Game.Ninja().transform.position;
+		Input.touches = new[] { new Touch { phase = TouchPhase.Ended, position = new Vector2(100, 100) }, new Touch { phase = TouchPhase.Began, position = new Vector2(at.x, at.y) } };
+		Input.mousePosition = new Vector3(100, 100, 0);
+		Engine.Frame();
+		Assert.Equal(gravity - 2, Physics.gravity.y);
+
 		GameObject ninja = Game.Ninja();
 		Game.Hold(400, 300, Physics.gravity.y);
 		Assert.True(Game.Until(() => Game.Shown("life_value") == "2"));
@@ -173,8 +180,10 @@ public class PlayTests
 		Assert.Null(GameObject.Find("pause_menu"));
 		Assert.NotEqual(at, Game.Ninja().transform.position);
 
-		Game.Run("back");
+		Game.HoldBack(10);
+		Game.Run("wait 0.4");
 		Assert.Equal(0, Time.timeScale);
+		Assert.Equal(new Vector3(400, 640, 0), GameObject.Find("pause_menu").transform.position);
 		Game.Hud().PointsToAppend = 25;
 		Game.Run("press btn_pause_menu", "wait 0.1");
 		Assert.Equal("main_menu_hd", Application.loadedLevelName);

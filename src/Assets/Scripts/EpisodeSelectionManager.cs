@@ -92,7 +92,7 @@ public class EpisodeSelectionManager : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(Application.platform == RuntimePlatform.Android) {
-			if(Input.GetKey(KeyCode.Escape)) {
+			if(Input.GetKeyDown(KeyCode.Escape)) {
 				GoBack();
 			}
 		}

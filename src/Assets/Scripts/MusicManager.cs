@@ -21,6 +21,10 @@ public class MusicManager : MonoBehaviour {
 	}
 	
 	private void Awake() {
+		if (instance != null && instance != this) {
+			GameObject.Destroy(base.gameObject);
+			return;
+		}
 		GameObject.DontDestroyOnLoad(base.gameObject);
 		instance = this;
 		
@@ -60,7 +64,7 @@ public class MusicManager : MonoBehaviour {
 	}
 	
 	public void ResumeMusic() {
-		if (!audioSource.isPlaying) {
+		if (PersistentManager.MUSIC_ENABLED && !audioSource.isPlaying) {
 				audioSource.Play();
 		}
 	}

@@ -163,7 +163,7 @@ public class MainMenuManager : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(Application.platform == RuntimePlatform.Android) {
-			if(Input.GetKey( KeyCode.Escape ))
+			if(Input.GetKeyDown( KeyCode.Escape ))
 			{
 				if(currentScreen == MenuScreen.MAIN) {
 					ExitGame();

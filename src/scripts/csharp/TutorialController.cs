@@ -54,7 +54,7 @@ public class TutorialController : MonoBehaviour
 	{
 		if(Application.platform == RuntimePlatform.Android)
 		{
-			if(Input.GetKey(KeyCode.Escape))
+			if(Input.GetKeyDown(KeyCode.Escape))
 			{
 				GoBack();
 			}

@@ -41,7 +41,7 @@ public class TouchController : MonoBehaviour {
             {
                 TouchObject tObj = new TouchObject();
                 tObj.touch = t;
-                tObj.position = Input.mousePosition;
+                tObj.position = t.position;
                 tObj.phase = t.phase;
 
                 Touched(tObj);
@@ -50,7 +50,7 @@ public class TouchController : MonoBehaviour {
         }
         
         // Back key
-        if (Application.platform == RuntimePlatform.Android && Input.GetKey(KeyCode.Escape))
+        if (Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Escape))
         {
             gameManager.PauseGame();
         }
