@@ -21,7 +21,7 @@ public class MusicManager : MonoBehaviour {
 	}
 	
 	private void Awake() {
-		if (instance != null && instance != this) {
+		if (instance != null) {
 			GameObject.Destroy(base.gameObject);
 			return;
 		}
