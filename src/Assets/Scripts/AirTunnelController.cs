@@ -41,8 +41,8 @@ public class AirTunnelController : MonoBehaviour {
 			}
 		}
 		
-		var upperHeight = (float) upperSprite.GetBounds().size.y;
-		var lowerHeight = (float) lowerSprite.GetBounds().size.y;
+		var upperHeight = upperSprite.GetBounds().size.y;
+		var lowerHeight = lowerSprite.GetBounds().size.y;
 		
 		upperSprite.gameObject.transform.position = new Vector3(upperSprite.gameObject.transform.position.x, upperSprite.gameObject.transform.position.y + upperHeight, upperSprite.gameObject.transform.position.z);
 		lowerSprite.gameObject.transform.position = new Vector3(lowerSprite.gameObject.transform.position.x, lowerSprite.gameObject.transform.position.y - lowerHeight, lowerSprite.gameObject.transform.position.z);

@@ -30,7 +30,7 @@ public class DecoManager : MonoBehaviour {
 		cloud = (GameObject)Instantiate(cloudPrefab);
 		DecoMovingObjectController controller = cloud.GetComponent<DecoMovingObjectController>();
 		controller.ObjectWidth = cloud.GetComponent<tk2dBaseSprite>().GetBounds ().size.x;
-		controller.Left = UnityEngine.Random.Range(0, 10) > 5 ? true : false;
+		controller.Left = UnityEngine.Random.Range(0, 10) > 5;
 		controller.ObjectY = UnityEngine.Random.Range(GScreen.height * 2f / 3f,
 				GScreen.height - GScreen.height / 10f);
 		controller.ObjectSpeed = GameContstants.DEFAULT_MOVING_OBJECT_SPEED + 
@@ -43,7 +43,7 @@ public class DecoManager : MonoBehaviour {
 		floe = (GameObject)Instantiate(floePrefab);
 		DecoMovingObjectController controller = floe.GetComponent<DecoMovingObjectController>();
 		controller.ObjectWidth = floe.GetComponent<tk2dBaseSprite>().GetBounds ().size.x;
-		controller.Left = UnityEngine.Random.Range(0, 10) > 5 ? true : false;
+		controller.Left = UnityEngine.Random.Range(0, 10) > 5;
 		controller.ObjectY = UnityEngine.Random.Range(GScreen.height * 140f / 800f,
 				GScreen.height * 180f / 800f);
 		controller.ObjectSpeed = GameContstants.DEFAULT_MOVING_OBJECT_SPEED / 2 + 
@@ -53,7 +53,7 @@ public class DecoManager : MonoBehaviour {
 	}
 	
 	public void DecoMoved(DecoMovingObjectController controller, MovingDecoType type) {
-		controller.Left = UnityEngine.Random.Range(0, 10) > 5 ? true : false;
+		controller.Left = UnityEngine.Random.Range(0, 10) > 5;
 		if (type == MovingDecoType.CLOUD) {
 			controller.ObjectSpeed = GameContstants.DEFAULT_MOVING_OBJECT_SPEED + 
 			UnityEngine.Random.Range(-(GameContstants.DEFAULT_MOVING_OBJECT_SPEED / 4), 

@@ -30,39 +30,39 @@ public class EpisodeSelectionManager : MonoBehaviour {
 		Vector3 episodeImagePos = PortingHelper.isHD() ? new Vector3(0.0f, PortingHelper.Y_Proportional(680.0f), 0.0f) : new Vector3(0.0f, PortingHelper.Y_Proportional(400.0f, 800.0f), 0.0f);
 		Vector3 scoreBoxPos = PortingHelper.isHD() ? new Vector3(0.0f, PortingHelper.Y_Proportional(280.0f), 0.0f) : new Vector3(0.0f, PortingHelper.Y_Proportional(160.0f, 800.0f), 0.0f);
 
-		GameObject village = GameObject.Find("village")as GameObject;
+		GameObject village = GameObject.Find("village");
 		village.transform.localPosition = new Vector3(GScreen.width / 2.0f, 0.0f, 0.0f);
-		GameObject village_lantern = GameObject.Find("village_lantern")as GameObject;
+		GameObject village_lantern = GameObject.Find("village_lantern");
 		village_lantern.transform.localPosition = lanternPos;
-		GameObject village_episode_image = GameObject.Find("village_episode_image")as GameObject;
+		GameObject village_episode_image = GameObject.Find("village_episode_image");
 		village_episode_image.transform.localPosition = episodeImagePos;
-		GameObject village_right_arrow = GameObject.Find("village_right_arrow")as GameObject;
+		GameObject village_right_arrow = GameObject.Find("village_right_arrow");
 		village_right_arrow.transform.localPosition = rightArrowPos;
-		GameObject village_score_box = GameObject.Find("village_score_box")as GameObject;
+		GameObject village_score_box = GameObject.Find("village_score_box");
 		village_score_box.transform.localPosition = scoreBoxPos;
 
-		GameObject forrest = GameObject.Find("forrest")as GameObject;
+		GameObject forrest = GameObject.Find("forrest");
 		forrest.transform.localPosition = new Vector3(GScreen.width + GScreen.width / 2.0f, 0.0f, 0.0f);
-		GameObject forrest_lantern = GameObject.Find("forrest_lantern")as GameObject;
+		GameObject forrest_lantern = GameObject.Find("forrest_lantern");
 		forrest_lantern.transform.localPosition = lanternPos;
-		GameObject forrest_episode_image = GameObject.Find("forrest_episode_image")as GameObject;
+		GameObject forrest_episode_image = GameObject.Find("forrest_episode_image");
 		forrest_episode_image.transform.localPosition = episodeImagePos;
-		GameObject forrest_right_arrow = GameObject.Find("forrest_right_arrow")as GameObject;
+		GameObject forrest_right_arrow = GameObject.Find("forrest_right_arrow");
 		forrest_right_arrow.transform.localPosition = rightArrowPos;
-		GameObject forrest_left_arrow = GameObject.Find("forrest_left_arrow")as GameObject;
+		GameObject forrest_left_arrow = GameObject.Find("forrest_left_arrow");
 		forrest_left_arrow.transform.localPosition = leftArrowPos;
-		GameObject forrest_score_box = GameObject.Find("forrest_score_box")as GameObject;
+		GameObject forrest_score_box = GameObject.Find("forrest_score_box");
 		forrest_score_box.transform.localPosition = scoreBoxPos;
 
-		GameObject volcano = GameObject.Find("volcano")as GameObject;
+		GameObject volcano = GameObject.Find("volcano");
 		volcano.transform.localPosition = new Vector3(GScreen.width *2 + GScreen.width / 2.0f, 0.0f, 0.0f);
-		GameObject volcano_lantern = GameObject.Find("volcano_lantern")as GameObject;
+		GameObject volcano_lantern = GameObject.Find("volcano_lantern");
 		volcano_lantern.transform.localPosition = lanternPos;
-		GameObject volcano_episode_image = GameObject.Find("volcano_episode_image")as GameObject;
+		GameObject volcano_episode_image = GameObject.Find("volcano_episode_image");
 		volcano_episode_image.transform.localPosition = episodeImagePos;
-		GameObject volcano_left_arrow = GameObject.Find("volcano_left_arrow")as GameObject;
+		GameObject volcano_left_arrow = GameObject.Find("volcano_left_arrow");
 		volcano_left_arrow.transform.localPosition = leftArrowPos;
-		GameObject volcano_score_box = GameObject.Find("volcano_score_box")as GameObject;
+		GameObject volcano_score_box = GameObject.Find("volcano_score_box");
 		volcano_score_box.transform.localPosition = scoreBoxPos;
 
 		String gameModeString = string.Empty;
@@ -112,12 +112,12 @@ public class EpisodeSelectionManager : MonoBehaviour {
 			PersistentManager.UnlockEpisode(touchMode ? PersistentManager.VILLAGE_LOCK_PARAM : PersistentManager.VILLAGE_LOCK_PARAM_PADDLE);
 		}
 
-		GameObject bestScoreLabelBest = GameObject.Find("village_best_score_value")as GameObject;
+		GameObject bestScoreLabelBest = GameObject.Find("village_best_score_value");
 		tk2dTextMesh bestScoreLabelBestText = bestScoreLabelBest.GetComponent<tk2dTextMesh>();
 		bestScoreLabelBestText.text =  string.Empty + PersistentManager.GetBestValue(touchMode ? PersistentManager.VILLAGE_BEST_SCORE_PARAM : PersistentManager.VILLAGE_BEST_SCORE_PARAM_PADDLE);
 		bestScoreLabelBestText.Commit();
 
-		GameObject bestScoreGravityLevel = GameObject.Find("village_gravity_level_value")as GameObject;
+		GameObject bestScoreGravityLevel = GameObject.Find("village_gravity_level_value");
 		tk2dTextMesh bestScoreGravityLevelText = bestScoreGravityLevel.GetComponent<tk2dTextMesh>();
 		bestScoreGravityLevelText.text = string.Empty + PersistentManager.GetBestValue(touchMode ? PersistentManager.VILLAGE_BEST_GRAVITY_PARAM : PersistentManager.VILLAGE_BEST_GRAVITY_PARAM_PADDLE);
 		bestScoreGravityLevelText.Commit ();
@@ -144,12 +144,12 @@ public class EpisodeSelectionManager : MonoBehaviour {
 			GameObject.Find("forrest_lock").SetActiveRecursively(false);
 			GameObject.Find("forrest_lock_text").SetActiveRecursively(false);
 			
-			GameObject bestScoreLabelBest = GameObject.Find("forrest_best_score_value")as GameObject;
+			GameObject bestScoreLabelBest = GameObject.Find("forrest_best_score_value");
 			tk2dTextMesh bestScoreLabelBestText = bestScoreLabelBest.GetComponent<tk2dTextMesh>();
 			bestScoreLabelBestText.text =  string.Empty + PersistentManager.GetBestValue(touchMode ? PersistentManager.FORREST_BEST_SCORE_PARAM : PersistentManager.FORREST_BEST_SCORE_PARAM_PADDLE);
 			bestScoreLabelBestText.Commit ();
 			
-			GameObject bestScoreGravityLevel = GameObject.Find("forrest_gravity_level_value")as GameObject;
+			GameObject bestScoreGravityLevel = GameObject.Find("forrest_gravity_level_value");
 			tk2dTextMesh bestScoreGravityLevelText = bestScoreGravityLevel.GetComponent<tk2dTextMesh>();
 			bestScoreGravityLevelText.text = string.Empty + PersistentManager.GetBestValue(touchMode ? PersistentManager.FORREST_BEST_GRAVITY_PARAM : PersistentManager.FORREST_BEST_GRAVITY_PARAM_PADDLE);
 			bestScoreGravityLevelText.Commit ();
@@ -181,12 +181,12 @@ public class EpisodeSelectionManager : MonoBehaviour {
 			GameObject.Find("volcano_lock").SetActiveRecursively(false);
 			GameObject.Find("volcano_lock_text").SetActiveRecursively(false);
 			
-			GameObject bestScoreLabelBest = GameObject.Find("volcano_best_score_value")as GameObject;
+			GameObject bestScoreLabelBest = GameObject.Find("volcano_best_score_value");
 			tk2dTextMesh bestScoreLabelBestText = bestScoreLabelBest.GetComponent<tk2dTextMesh>();
 			bestScoreLabelBestText.text =  string.Empty + PersistentManager.GetBestValue(touchMode ? PersistentManager.VOLCANO_BEST_SCORE_PARAM : PersistentManager.VOLCANO_BEST_SCORE_PARAM_PADDLE);
 			bestScoreLabelBestText.Commit ();
 			
-			GameObject bestScoreGravityLevel = GameObject.Find("volcano_gravity_level_value")as GameObject;
+			GameObject bestScoreGravityLevel = GameObject.Find("volcano_gravity_level_value");
 			tk2dTextMesh bestScoreGravityLevelText = bestScoreGravityLevel.GetComponent<tk2dTextMesh>();
 			bestScoreGravityLevelText.text = string.Empty + PersistentManager.GetBestValue(touchMode ? PersistentManager.VOLCANO_BEST_GRAVITY_PARAM : PersistentManager.VOLCANO_BEST_GRAVITY_PARAM_PADDLE);
 			bestScoreGravityLevelText.Commit ();

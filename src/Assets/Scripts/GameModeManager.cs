@@ -19,9 +19,9 @@ public class GameModeManager : MonoBehaviour {
 		Vector3 lanternPos = PortingHelper.isHD() ? new Vector3(0.0f, PortingHelper.Y_Proportional(1100.0f), 5.0f) : new Vector3(0.0f, PortingHelper.Y_Proportional(680.0f, 800.0f), 5.0f);
 		GameObject lantern = GameObject.Find("village_lantern");
 		lantern.transform.localPosition = lanternPos;
-		GameObject padMode = GameObject.Find("pad_mode")as GameObject;
+		GameObject padMode = GameObject.Find("pad_mode");
 		padMode.transform.localPosition = new Vector3(GScreen.width / 2.0f, PortingHelper.Y_Proportional(470.0f), 5.0f);
-		GameObject touchMode = GameObject.Find("touch_mode")as GameObject;
+		GameObject touchMode = GameObject.Find("touch_mode");
 		touchMode.transform.localPosition = new Vector3(GScreen.width / 2.0f, PortingHelper.Y_Proportional(760.0f), 5.0f);
 
 	}

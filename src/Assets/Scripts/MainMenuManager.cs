@@ -93,52 +93,52 @@ public class MainMenuManager : MonoBehaviour {
 		GameObject background = GameObject.Find("background");
 		background.transform.localPosition = new Vector3(GScreen.width / 2.0f, 0.0f, 100.0f);
 		
-		GameObject gameLogo = GameObject.Find("game_logo")as GameObject;
+		GameObject gameLogo = GameObject.Find("game_logo");
 		gameLogo.transform.localPosition = new Vector3(GScreen.width / 2.0f,PortingHelper.Y_Proportional(1050.0f) , 0.0f);
 
 		Vector3 menuButtonUpperRightPos = PortingHelper.GetMenuButtonUpperRightPos ();
 
-		GameObject exitButton = GameObject.Find("btn_exit")as GameObject;
+		GameObject exitButton = GameObject.Find("btn_exit");
 		exitButton.transform.localPosition = menuButtonUpperRightPos;
 
-		GameObject backButtonAbout = GameObject.Find("btn_about_back")as GameObject;
+		GameObject backButtonAbout = GameObject.Find("btn_about_back");
 		backButtonAbout.transform.localPosition = menuButtonUpperRightPos;
 		
-		GameObject backButtonOptions = GameObject.Find("btn_options_back")as GameObject;
+		GameObject backButtonOptions = GameObject.Find("btn_options_back");
 		backButtonOptions.transform.localPosition = menuButtonUpperRightPos;
 
-		GameObject aboutMenu= GameObject.Find("about_menu")as GameObject;
+		GameObject aboutMenu= GameObject.Find("about_menu");
 		aboutMenu.transform.localPosition = new Vector3(-GScreen.width, 0.0f, 0.0f);
 		
-		GameObject aboutMenuBack = GameObject.Find("about_box")as GameObject;
+		GameObject aboutMenuBack = GameObject.Find("about_box");
 		aboutMenuBack.transform.localPosition = new Vector3(GScreen.width / 2.0f, PortingHelper.Y_Proportional(520.0f), 0.0f);
 
-		GameObject aboutButtons = GameObject.Find("about_buttons")as GameObject;
+		GameObject aboutButtons = GameObject.Find("about_buttons");
 		aboutButtons.transform.localPosition = new Vector3(GScreen.width / 2.0f, 0.0f, 0.0f);
 		
-		GameObject aboutMenuLabel = GameObject.Find("about_label")as GameObject;
+		GameObject aboutMenuLabel = GameObject.Find("about_label");
 		if (PortingHelper.isHD()) {
 			aboutMenuLabel.transform.localPosition = new Vector3(0, PortingHelper.Y_Proportional(1050.0f ), 0.0f);
 		} else {
 			aboutMenuLabel.transform.localPosition = new Vector3(0, PortingHelper.Y_Proportional(1100.0f ), 0.0f);
 		}
 
-		GameObject optionsMenu= GameObject.Find("options_menu")as GameObject;
+		GameObject optionsMenu= GameObject.Find("options_menu");
 		optionsMenu.transform.localPosition = new Vector3(GScreen.width, 0.0f, 0.0f);
 
-		GameObject optionsButtons = GameObject.Find("options_buttons")as GameObject;
+		GameObject optionsButtons = GameObject.Find("options_buttons");
 		optionsButtons.transform.localPosition = new Vector3(GScreen.width / 2.0f, 0.0f, 0.0f);
 
-		GameObject optionsMenuLabel = GameObject.Find("options_label")as GameObject;
+		GameObject optionsMenuLabel = GameObject.Find("options_label");
 		if (PortingHelper.isHD()) {
 			optionsMenuLabel.transform.localPosition = new Vector3(0, PortingHelper.Y_Proportional(1050.0f ), 0.0f);
 		} else {
 			optionsMenuLabel.transform.localPosition = new Vector3(0, PortingHelper.Y_Proportional(1100.0f ), 0.0f);
 		}
 
-		GameObject optionsMenuMusic = GameObject.Find("music_option")as GameObject;
+		GameObject optionsMenuMusic = GameObject.Find("music_option");
 
-		GameObject optionsMenuSound = GameObject.Find("sound_option")as GameObject;
+		GameObject optionsMenuSound = GameObject.Find("sound_option");
 
 		if (PortingHelper.isHD ()) {
 			optionsMenuMusic.transform.localPosition = new Vector3(0, PortingHelper.Y_Proportional(220 ), 0.0f);
@@ -148,13 +148,13 @@ public class MainMenuManager : MonoBehaviour {
 			optionsMenuSound.transform.localPosition = new Vector3(0, - 140, 0.0f); 		
 		}
 
-		GameObject aboutButton = GameObject.Find("about_button")as GameObject;
+		GameObject aboutButton = GameObject.Find("about_button");
 		aboutButton.transform.localPosition = PortingHelper.GetAboutLanternPos ();
 		
-		GameObject optionButton = GameObject.Find("option_button")as GameObject;
+		GameObject optionButton = GameObject.Find("option_button");
 		optionButton.transform.localPosition = PortingHelper.GetOptionLanternPos ();
 		
-		GameObject playButton = GameObject.Find("play_button")as GameObject;
+		GameObject playButton = GameObject.Find("play_button");
 		playButton.transform.localPosition = PortingHelper.GetPlayLanternPos ();
 
 

@@ -58,7 +58,7 @@ public class GoldBarController : MovingObjectController {
 
 		ObjectSpeed = GameContstants.DEFAULT_MOVING_OBJECT_SPEED;
 		ObjectY = Random.Range (GScreen.height / 3, GScreen.height - GScreen.height / 6);
-		Left = Random.Range (0, 10) > 5 ? true : false;
+		Left = Random.Range (0, 10) > 5;
 	}
 
 	// Use this for initialization
