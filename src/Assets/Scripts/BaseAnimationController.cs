@@ -15,7 +15,7 @@ public class BaseAnimationController : MonoBehaviour {
 	}
 	
 	void AnimationCompleted(tk2dAnimatedSprite sprite, int clipId) {
-		Destroy (base.gameObject);
+		Destroy (gameObject);
 	}
 	
 }

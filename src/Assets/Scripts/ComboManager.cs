@@ -121,7 +121,6 @@ public class ComboManager : MonoBehaviour {
 					return;
 				}
 				
-				int count = 0;				
 				foreach(ComboItem item in comboItems) {
 					float itemTime = item.time;
 					

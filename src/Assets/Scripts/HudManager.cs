@@ -71,7 +71,6 @@ public class HudManager : MonoBehaviour, INinjaListener, ITouchListener {
 		
 		registertedItems = new LinkedList<ItemInBubbleWithActionController>();
 		    	
-		tk2dTextMesh[] txts = GetComponentsInChildren<tk2dTextMesh>();
     	lifeValueText = GameObject.Find("life_value").GetComponent<tk2dTextMesh>();
     	pointsValueText = GameObject.Find("points").GetComponent<tk2dTextMesh>();
     	gravityLevelText = GameObject.Find("gravity_level").GetComponent<tk2dTextMesh>();

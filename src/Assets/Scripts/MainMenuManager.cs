@@ -56,15 +56,11 @@ public class MainMenuManager : MonoBehaviour {
 		ResetPressed();
 
 
-		GameObject btMusicOff = GameObject.Find("btn_music_off");
-		musicOff = btMusicOff;
-		GameObject btMusicOn = GameObject.Find("btn_music_on");
-		musicOn = btMusicOn;
+		musicOff = GameObject.Find("btn_music_off");
+		musicOn = GameObject.Find("btn_music_on");
 
-		GameObject btSoundOff = GameObject.Find("btn_sound_off");
-		soundOff = btSoundOff;
-		GameObject btSoundOn = GameObject.Find("btn_sound_on");
-		soundOn = btSoundOn;
+		soundOff = GameObject.Find("btn_sound_off");
+		soundOn = GameObject.Find("btn_sound_on");
 
 		int musicValue = PersistentManager.GetMusic ();
 		

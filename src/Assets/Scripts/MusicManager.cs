@@ -22,13 +22,13 @@ public class MusicManager : MonoBehaviour {
 	
 	private void Awake() {
 		if (instance != null) {
-			GameObject.Destroy(base.gameObject);
+			GameObject.Destroy(gameObject);
 			return;
 		}
-		GameObject.DontDestroyOnLoad(base.gameObject);
+		GameObject.DontDestroyOnLoad(gameObject);
 		instance = this;
 		
-		this.audioSource = base.GetComponent<AudioSource>();
+		audioSource = GetComponent<AudioSource>();
 	}
 	
 	public void PlayMusic(bool onlySetup) {

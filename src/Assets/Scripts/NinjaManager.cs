@@ -87,7 +87,7 @@ public class NinjaManager : MonoBehaviour
 		
 		spriteSize = sprite.GetBounds().size;
 		SetForegroundSprite(0);
-		gameObject.rigidbody.AddForce(UnityEngine.Vector3.up * GameContstants.INIT_FORCE_VALUE, ForceMode.Force);
+		gameObject.rigidbody.AddForce(Vector3.up * GameContstants.INIT_FORCE_VALUE, ForceMode.Force);
 		
 		GameObject gameManager = GameObject.Find("game_manager");
 		manager = gameManager.GetComponent<GameManager>();
@@ -189,9 +189,8 @@ public class NinjaManager : MonoBehaviour
 		angle = (tapOnLeft ?  angle * -1 : angle);//tapped on left
 		if(_drunk){angle = angle * -1; }      
 
-		Vector3 f = Vector3.up;
 		Quaternion forceRotation = Quaternion.AngleAxis(angle, Vector3.forward);
-		Vector3 forceDirection = forceRotation * f;
+		Vector3 forceDirection = forceRotation * Vector3.up;
 
 		Vector3 appliedForce = (forceDirection * ( _gravityOff ? GameContstants.FORCE_VALUE_/2.0f: GameContstants.FORCE_VALUE_));
 		QueueForce(appliedForce);
@@ -206,8 +205,7 @@ public class NinjaManager : MonoBehaviour
 		EmitPuffStars(false);
 	}
 
-	private
-	void EmitPuffStars(bool impaled)
+	private void EmitPuffStars(bool impaled)
 	{
 		Vector3 center = transform.position;
 		var starList = new LinkedList<GameObject>();
@@ -296,7 +294,7 @@ public class NinjaManager : MonoBehaviour
 	
 	public void SetGravityOff() {
 		currentGravity = Physics.gravity;
-		Physics.gravity = UnityEngine.Vector3.zero;
+		Physics.gravity = Vector3.zero;
 		_gravityOff = true;
 	}
 	

@@ -71,9 +71,8 @@ public class PaddleController : MonoBehaviour, INinjaListener {
 				angle = angle * -1f;
 			}
 			
-			Vector3 f = Vector3.up;
 			Quaternion forceRotation = Quaternion.AngleAxis(angle, Vector3.forward);
-			Vector3 forceDirection = forceRotation * f;
+			Vector3 forceDirection = forceRotation * Vector3.up;
 			
 			Vector3 appliedForce = forceDirection * (ninja.GravityOff ? GameContstants.FORCE_VALUE_/2 : GameContstants.FORCE_VALUE_ * 3/4);
 			ninja.QueueForce(appliedForce);

@@ -32,11 +32,9 @@ public class TouchController : MonoBehaviour {
 	}
 	
 	private void TouchControl() {
-        Touch[] ttouches = Input.touches;
-        int touchCount = 0;
-        foreach (Touch t in ttouches)
+        Touch[] touches = Input.touches;
+        foreach (Touch t in touches)
         {
-            touchCount += 1;
             if (t.phase == TouchPhase.Began)
             {
                 TouchObject tObj = new TouchObject();
@@ -76,7 +74,6 @@ public class TouchController : MonoBehaviour {
 	private void Touched(TouchObject touch) {
 		RaycastHit hit = new RaycastHit();
 		
-		Vector3 screenPost = new Vector3(touch.position.x, touch.position.y, 100);
 		Ray ray = mainCamera.ScreenPointToRay(touch.position);
 		
 		if (Physics.Raycast(ray, out hit)) {
