@@ -55,13 +55,13 @@ public class ItemTests
 	public void MagnetPullsTheCoinsOnScreenToTheNinja()
 	{
 		Play("village_game");
-		Assert.True(Game.Until(() => spawner.getAttactiveItems().Count >= 2, 10));
+		Assert.True(Game.Until(() => spawner.getAttractiveItems().Count >= 2, 10));
 		Game.Hold(400, 300);
-		int points = Game.Points(), coins = spawner.getAttactiveItems().Sum(c => c.GetComponent<CoinController>().CoinPoints);
+		int points = Game.Points(), coins = spawner.getAttractiveItems().Sum(c => c.GetComponent<CoinController>().CoinPoints);
 		Catch(spawner.magnetPrefab);
 		Assert.True(Game.Printed("sound: magnet"));
 		Game.Run("wait 0.4");
-		Assert.Empty(spawner.getAttactiveItems());
+		Assert.Empty(spawner.getAttractiveItems());
 		Assert.Equal(points + coins, Game.Points());
 	}
 
@@ -75,7 +75,7 @@ public class ItemTests
 		Assert.True(Game.Until(() => GameObject.Find("coin_bloomer(Clone)") != null, 4.5f));
 		Vector3 bloom = GameObject.Find("coin_bloomer(Clone)").transform.position;
 		Game.Run("wait 0.2");
-		Assert.Equal(7, spawner.getAttactiveItems().Count(c => Mathf.Abs(c.transform.position.x - bloom.x) <= 90 && Mathf.Abs(c.transform.position.y - bloom.y) <= 60));
+		Assert.Equal(7, spawner.getAttractiveItems().Count(c => Mathf.Abs(c.transform.position.x - bloom.x) <= 90 && Mathf.Abs(c.transform.position.y - bloom.y) <= 60));
 		Game.Run("wait 12");
 		Assert.False(spawner.CoinBloom);
 	}
@@ -461,22 +461,22 @@ public class ItemTests
 	{
 		Play("volcano_game");
 		Game.Hold(400, 300);
-		Assert.True(Game.Until(() => spawner.getAttactiveItems().Count > 0, 5));
+		Assert.True(Game.Until(() => spawner.getAttractiveItems().Count > 0, 5));
 		spawner.SpawnGoldBar();
 		ItemSpawnManager.LANTERN_SPAWNED = ItemSpawnManager.ARMOR_SPAWNED = true;
 		spawner.LanternEnabled = spawner.CoinBloom = true;
 		Game.Hold(400, 100, -500);
 		Game.Run("wait 0.04");
 		Assert.Equal("2", Game.Shown("life_value"));
-		Assert.Empty(spawner.getAttactiveItems());
+		Assert.Empty(spawner.getAttractiveItems());
 		Assert.Equal(0, Count("gold_bar"));
 		Assert.False(ItemSpawnManager.LANTERN_SPAWNED || ItemSpawnManager.ARMOR_SPAWNED || ItemSpawnManager.GOLD_BAR_SPAWNED);
 		Assert.False(spawner.LanternEnabled || spawner.CoinBloom);
 		SpawnParams.SPAWN_BRONZE = 0;
 		Game.Run("wait 0.3");
-		Assert.Empty(spawner.getAttactiveItems());
+		Assert.Empty(spawner.getAttractiveItems());
 		Assert.True(Game.Until(() => Game.Ninja() != null && Game.Ninja() != ninja.gameObject, 3));
 		Game.Run("wait 0.1");
-		Assert.NotEmpty(spawner.getAttactiveItems());
+		Assert.NotEmpty(spawner.getAttractiveItems());
 	}
 }

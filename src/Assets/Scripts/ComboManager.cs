@@ -98,10 +98,10 @@ public class ComboManager : MonoBehaviour {
 		combo_7.points = 70;
 		comboNames.Add(7, combo_7);
 		
-		ComboTextItem combo_40 = new ComboTextItem();		
-		combo_40.comboText = "^3NINJA MASTER!";
-		combo_40.points = 150;
-		comboNames.Add(10, combo_40);
+		ComboTextItem combo_10 = new ComboTextItem();		
+		combo_10.comboText = "^3NINJA MASTER!";
+		combo_10.points = 150;
+		comboNames.Add(10, combo_10);
 	}
 	
 	void Update () {
@@ -150,12 +150,12 @@ public class ComboManager : MonoBehaviour {
 			StartCoroutine(GenerateCoinBloom());
 		}
 		 
-		ComboTextItem comobItem = comboNames[comboValue];
+		ComboTextItem comboTextItem = comboNames[comboValue];
 		
 		GameObject item = (GameObject)Instantiate(comboTextPrefab);
-		hudManager.PointsToAppend += comobItem.points;
-		item.GetComponent<ComboTextController>().Points = comobItem.points;
-		item.GetComponent<ComboTextController>().ComboText = comobItem.comboText;
+		hudManager.PointsToAppend += comboTextItem.points;
+		item.GetComponent<ComboTextController>().Points = comboTextItem.points;
+		item.GetComponent<ComboTextController>().ComboText = comboTextItem.comboText;
 	}
 	
 	private IEnumerator GenerateCoinBloom() {

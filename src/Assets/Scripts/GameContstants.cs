@@ -13,14 +13,14 @@ public class GameContstants {
 	public static float GRAVITY_OFF_TIME = 5f;
 	public static float HEAVY_WEIGHT_TIME = 5f;
 	public static float AIR_TUNNEL_TIME = 10f;
-	public static float DRUNK_TIME_NO_BINK_TIME = 4f;
+	public static float DRUNK_TIME_NO_BLINK_TIME = 4f;
 	
 	public static float COIN_BLOOM_APPEAR_INTERVAL = 0.01f;
 	
 	public static float DEFAULT_MOVING_OBJECT_SPEED = 50.0f;
 	
-	public static float SHIRIKEN_ENTER_TIME = 5f;
-	public static float SHIRIKEN_LEAVE_TIME = 2f;
+	public static float SHURIKEN_ENTER_TIME = 5f;
+	public static float SHURIKEN_LEAVE_TIME = 2f;
 	
 	
 	public static float INIT_FORCE_VALUE = 100000f;
@@ -38,7 +38,7 @@ public class GameContstants {
 	
 	public static float FORCE_INCREMENT_VALUE = 100f;
 	public static float GRAVITY_INCREMENT_VALUE = 1f;
-	public static float GRAVITY_NEXT_TRESHOLD = 50f;
+	public static float GRAVITY_NEXT_THRESHOLD = 50f;
 	
 	public static float NINJA_PUFF_STAR_COUNT = 8;
 	public static float NINJA_PUFF_STAR_KILLED_COUNT = 20;

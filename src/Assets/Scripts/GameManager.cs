@@ -283,7 +283,7 @@ public class GameManager : MonoBehaviour, INinjaListener {
 
         if (Physics.gravity.y < gravityThreshold)
         {
-            if (Physics.gravity.y % GameContstants.GRAVITY_NEXT_TRESHOLD == 0)
+            if (Physics.gravity.y % GameContstants.GRAVITY_NEXT_THRESHOLD == 0)
             {
                 if (!gravityLevelTextShown)
                 {

@@ -10,7 +10,7 @@ public class HudManager : MonoBehaviour, INinjaListener, ITouchListener {
     private tk2dTextMesh pointsValueText;   
     private tk2dTextMesh gravityLevelText;
         
-    private tk2dSprite lifSprite;
+    private tk2dSprite lifeSprite;
     
     public static float STATIC_POINTS = 0;
     public int PointsToAppend {
@@ -69,7 +69,7 @@ public class HudManager : MonoBehaviour, INinjaListener, ITouchListener {
 		manager = control.GetComponent<GameManager>();
 		itemSpawnManager = control.GetComponent<ItemSpawnManager>();
 		
-		registertedItems = new LinkedList<ItemInBubbleWithActionController>();
+		registeredItems = new LinkedList<ItemInBubbleWithActionController>();
 		    	
     	lifeValueText = GameObject.Find("life_value").GetComponent<tk2dTextMesh>();
     	pointsValueText = GameObject.Find("points").GetComponent<tk2dTextMesh>();
@@ -228,7 +228,7 @@ public class HudManager : MonoBehaviour, INinjaListener, ITouchListener {
     	lifeValueText.text = Lifes + string.Empty;
     	lifeValueText.Commit();
     	
-    	registertedItems.Clear();
+    	registeredItems.Clear();
     }
     
     public void NinjaDestroyed() {
@@ -252,12 +252,12 @@ public class HudManager : MonoBehaviour, INinjaListener, ITouchListener {
     private float elapsedTime = 0;
     
     public void RegisterItemOnHud(ItemInBubbleWithActionController item) {
-    	registertedItems.AddLast(item);
+    	registeredItems.AddLast(item);
     }
     
     public bool isRegistered(ItemInBubbleWithActionController.ItemType _itemType) {
     
-    	foreach (ItemInBubbleWithActionController item in registertedItems) {
+    	foreach (ItemInBubbleWithActionController item in registeredItems) {
 	    	if (item.itemType == _itemType) {
 	    		return true;
 	    	}
@@ -270,7 +270,7 @@ public class HudManager : MonoBehaviour, INinjaListener, ITouchListener {
     public ItemInBubbleWithActionController UnregisterItemOnHud(ItemInBubbleWithActionController.ItemType _itemType) {
     	ItemInBubbleWithActionController result = null;
     	
-    	foreach (ItemInBubbleWithActionController item in registertedItems) {
+    	foreach (ItemInBubbleWithActionController item in registeredItems) {
     	
     		if (item.itemType == _itemType) {
     			result = item;
@@ -279,14 +279,14 @@ public class HudManager : MonoBehaviour, INinjaListener, ITouchListener {
     	}
     	
     	if (result != null) {
-    		registertedItems.Remove(result);
+    		registeredItems.Remove(result);
     	}
     	
     	return result;
     }
     
     public LanternBonusController GetLanternBonusController() {
-    	foreach (ItemInBubbleWithActionController item in registertedItems) {
+    	foreach (ItemInBubbleWithActionController item in registeredItems) {
     		if (item.itemType == ItemInBubbleWithActionController.ItemType.LANTERN) {
     			return (LanternBonusController)item;
     		}
@@ -295,7 +295,7 @@ public class HudManager : MonoBehaviour, INinjaListener, ITouchListener {
     	return null;	
     }
     
-	private LinkedList<ItemInBubbleWithActionController> registertedItems;
+	private LinkedList<ItemInBubbleWithActionController> registeredItems;
 	
 	public void SetGravityLevel(int gravityLevel) {
 		GravityLevel = gravityLevel;

@@ -543,7 +543,7 @@ public class ItemSpawnManager : MonoBehaviour, INinjaListener, ITouchListener {
 	public void NinjaDestroyed() {
 	}
 	
-	public LinkedList<GameObject> getAttactiveItems() {
+	public LinkedList<GameObject> getAttractiveItems() {
 		LinkedList<GameObject> attractiveItems = new LinkedList<GameObject>();
 		foreach (GameObject item in items) {
 			if (item != null && item.tag == "attractive") {

@@ -36,10 +36,10 @@ public class LanternController : AbstractBonusController {
 		
 		base.Start();
 		
-		StartCoroutine(TextDisapear());
+		StartCoroutine(TextDisappear());
 	}
 
-	IEnumerator TextDisapear () {
+	IEnumerator TextDisappear () {
         yield return new WaitForSeconds(0.7f);
 		Destroy(lanternNumText.gameObject);
 	}

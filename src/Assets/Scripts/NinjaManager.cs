@@ -321,7 +321,7 @@ public class NinjaManager : MonoBehaviour
 	}
 	
 	private void DoMagnet() {
-		LinkedList<GameObject> coins = spawnManager.getAttactiveItems();
+		LinkedList<GameObject> coins = spawnManager.getAttractiveItems();
 		foreach (GameObject coinGo in coins) {
 			CoinController currentCoin = coinGo.GetComponent<CoinController>();
 			if (currentCoin != null) {

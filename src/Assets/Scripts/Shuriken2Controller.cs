@@ -83,21 +83,21 @@ public class Shuriken2Controller : MonoBehaviour {
             case EStartPlace.LEFT:
                 iTween.MoveTo(gameObject, iTween.Hash(
 					"x", GScreen.width /6, 
-					"time", GameContstants.SHIRIKEN_ENTER_TIME,
+					"time", GameContstants.SHURIKEN_ENTER_TIME,
 					"easetype", iTween.EaseType.linear,
 					"onComplete", "StopShuriken"));
                 break;
             case EStartPlace.RIGHT:
                 iTween.MoveTo(gameObject, iTween.Hash( 
 					"x", GScreen.width * 5/6, 
-					"time", GameContstants.SHIRIKEN_ENTER_TIME,
+					"time", GameContstants.SHURIKEN_ENTER_TIME,
 					"easetype", iTween.EaseType.linear,
 					"onComplete", "StopShuriken"));
                 break;
             case EStartPlace.TOP:
                 iTween.MoveTo(gameObject, iTween.Hash(
 					"y", GScreen.height * 5/6, 
-					"time", GameContstants.SHIRIKEN_ENTER_TIME,
+					"time", GameContstants.SHURIKEN_ENTER_TIME,
 					"easetype", iTween.EaseType.linear,
 					"onComplete", "StopShuriken"));
                 break;
@@ -118,14 +118,14 @@ public class Shuriken2Controller : MonoBehaviour {
             case EStartPlace.RIGHT:
                 iTween.MoveTo(gameObject, iTween.Hash(
 					"x", initialPos.x, 
-					"time", GameContstants.SHIRIKEN_LEAVE_TIME,
+					"time", GameContstants.SHURIKEN_LEAVE_TIME,
 					"easetype", iTween.EaseType.linear,
 					"onComplete", "DestroyShuriken"));
                 break;
             case EStartPlace.TOP:
                 iTween.MoveTo(gameObject, iTween.Hash(
 					"y", initialPos.y, 
-					"time", GameContstants.SHIRIKEN_LEAVE_TIME,
+					"time", GameContstants.SHURIKEN_LEAVE_TIME,
 					"easetype", iTween.EaseType.linear,
 					"onComplete", "DestroyShuriken"));
                 break;

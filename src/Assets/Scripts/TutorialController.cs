@@ -27,13 +27,13 @@ public class TutorialController : MonoBehaviour
 		
 		if(GameModeManager.GAME_MODE == GameModeManager.GameMode.PAD_MODE)
 		{
-			GameObject tutorial_screen_remote_control = GameObject.Find("tutorial_screen_htp");
-			tutorial_screen_remote_control.SetActiveRecursively(false);
+			GameObject tutorial_screen_touch = GameObject.Find("tutorial_screen_htp");
+			tutorial_screen_touch.SetActiveRecursively(false);
 		}
 		else
 		{
-			GameObject tutorial_screen_touch = GameObject.Find("tutorial_screen_htp_paddle");
-			tutorial_screen_touch.SetActiveRecursively(false);
+			GameObject tutorial_screen_paddle = GameObject.Find("tutorial_screen_htp_paddle");
+			tutorial_screen_paddle.SetActiveRecursively(false);
 		}
 		
 		//PUT THE ELEMENTS ON THEIR PLACACE HERE

@@ -5,13 +5,13 @@ public abstract class MovableSpriteController : MonoBehaviour {
 	protected tk2dSprite sprite;
 	protected Vector3 size;
 	
-	protected bool _onRigth; // Flag of entry dierection from right or left.
+	protected bool _onRight; // Flag of entry dierection from right or left.
 	
 	protected ItemSpawnManager itemSpawnManager;
 	
 	public bool OnRight {
 		set {
-			_onRigth = value;
+			_onRight = value;
 		}
 	}
 	
@@ -29,7 +29,7 @@ public abstract class MovableSpriteController : MonoBehaviour {
 		float randomHPos = Random.Range(350f, 750f);
 		
 		// Initial posittion of the sprite.
-		if (_onRigth) {
+		if (_onRight) {
 			float posX = 0 - 100;
 			transform.position = new Vector3(posX, randomHPos, hPos);
 		}
@@ -52,7 +52,7 @@ public abstract class MovableSpriteController : MonoBehaviour {
 		float spearSpeed = 100 * Time.deltaTime;
 		
 		// Check direction and move accordingly
-		if (_onRigth) {
+		if (_onRight) {
 			transform.Rotate(Vector3.back * Time.deltaTime * 400);
 			transform.Translate(Vector3.right * spearSpeed, Space.World);
 		}
@@ -66,7 +66,7 @@ public abstract class MovableSpriteController : MonoBehaviour {
 	protected bool CheckOutOfScreen() {
 		float posX = transform.position.x;
 		
-		if (_onRigth) {
+		if (_onRight) {
 			if (posX > GScreen.width + (size.x / 2)) {
 				return true;
 			}

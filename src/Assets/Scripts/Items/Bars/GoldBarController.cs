@@ -113,10 +113,10 @@ public class GoldBarController : MovingObjectController {
 
 	void Swell ()
 	{				
-		iTween.ScaleTo (gameObject, iTween.Hash ("x", 1.1, "y", 1.1, "z", 1.1, "time", 0.1, "easetype", iTween.EaseType.easeInOutQuint, "onComplete", "Descrease"));
+		iTween.ScaleTo (gameObject, iTween.Hash ("x", 1.1, "y", 1.1, "z", 1.1, "time", 0.1, "easetype", iTween.EaseType.easeInOutQuint, "onComplete", "Decrease"));
 	}
 
-	void Descrease ()
+	void Decrease ()
 	{
 		if (goldCount > 0) {
 			iTween.ScaleTo (gameObject, iTween.Hash ("x", 0.8, "y", 0.8, "z", 0.8, "time", 0.1, "easetype", iTween.EaseType.easeInOutQuint, "onComplete", "Unswell"));

@@ -37,7 +37,7 @@ public class BottleController : ItemInBubbleWithActionController {
 
 	IEnumerator DrunkTime ()
 	{
-		yield return new WaitForSeconds(GameContstants.DRUNK_TIME_NO_BINK_TIME);
+		yield return new WaitForSeconds(GameContstants.DRUNK_TIME_NO_BLINK_TIME);
 		
 		for (int i=0; i<6; i++) {
 			itemSprite.renderer.enabled = !itemSprite.renderer.enabled;
