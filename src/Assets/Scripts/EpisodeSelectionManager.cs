@@ -108,7 +108,7 @@ public class EpisodeSelectionManager : MonoBehaviour {
 	private void SetupVillageLock(bool touchMode){
 		int lockValue = PersistentManager.GetEpisodeLock(touchMode ? PersistentManager.VILLAGE_LOCK_PARAM : PersistentManager.VILLAGE_LOCK_PARAM_PADDLE);
 
-		if(lockValue == -1 || lockValue == 0) {
+		if(lockValue == PersistentManager.DEFAULT_PARAM_NO_VALUE || lockValue == 0) {
 			PersistentManager.UnlockEpisode(touchMode ? PersistentManager.VILLAGE_LOCK_PARAM : PersistentManager.VILLAGE_LOCK_PARAM_PADDLE);
 		}
 
@@ -129,7 +129,7 @@ public class EpisodeSelectionManager : MonoBehaviour {
 		int lockValue = PersistentManager.GetEpisodeLock(touchMode ? PersistentManager.FORREST_LOCK_PARAM : PersistentManager.FORREST_LOCK_PARAM_PADDLE);
 		bool isUnlocked = false;
 
-		if(lockValue == -1) {
+		if(lockValue == PersistentManager.DEFAULT_PARAM_NO_VALUE) {
 			PersistentManager.UnlockEpisode(touchMode ? PersistentManager.FORREST_LOCK_PARAM : PersistentManager.FORREST_LOCK_PARAM_PADDLE);
 			
 			isUnlocked = false;
@@ -167,7 +167,7 @@ public class EpisodeSelectionManager : MonoBehaviour {
 		int lockValue = PersistentManager.GetEpisodeLock(touchMode ? PersistentManager.VOLCANO_LOCK_PARAM : PersistentManager.VOLCANO_LOCK_PARAM_PADDLE);
 		bool isUnlocked = false;
 		
-		if(lockValue == -1) {
+		if(lockValue == PersistentManager.DEFAULT_PARAM_NO_VALUE) {
 			PersistentManager.UnlockEpisode(touchMode ? PersistentManager.VOLCANO_LOCK_PARAM : PersistentManager.VOLCANO_LOCK_PARAM_PADDLE);
 			isUnlocked = false;
 		} else if(lockValue == 1) {

@@ -67,7 +67,7 @@ public class LanternBonusController : ItemInBubbleWithActionController {
 
     public void ItemOnHudLanded()
     {
-        if ((int)GameManager.Episode == 0 && PersistentManager.ShowLanternTutorial())
+        if (GameManager.isVillage() && PersistentManager.ShowLanternTutorial())
         {
             //Init texts offscreen 
             Vector3 fromPos = new Vector3(GScreen.width + GScreen.width / 2, GScreen.height / 2, 0);

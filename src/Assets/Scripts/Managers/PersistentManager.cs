@@ -62,7 +62,7 @@ public class PersistentManager {
 	public static void SetupMusicAndSound() {
 		int musicParam = GetMusic();
 		
-		if (musicParam == -1) {
+		if (musicParam == DEFAULT_PARAM_NO_VALUE) {
 			SaveMusic(1);
 		}
 		else if (musicParam == 1) {
@@ -74,7 +74,7 @@ public class PersistentManager {
 		
 		int soundParam = GetSound();
 		 
-		if (soundParam == -1) {
+		if (soundParam == DEFAULT_PARAM_NO_VALUE) {
 			SaveSound(1);
 		}
 		else if (soundParam == 1) {
@@ -128,7 +128,7 @@ public class PersistentManager {
 	public static void SetupEpisodeLocks(bool touchMode) {
 		int villageLock = GetEpisodeLock(touchMode ? VILLAGE_LOCK_PARAM : VILLAGE_LOCK_PARAM_PADDLE);
 		
-		if (villageLock == -1) {
+		if (villageLock == DEFAULT_PARAM_NO_VALUE) {
 			UnlockEpisode(touchMode ? VILLAGE_LOCK_PARAM : VILLAGE_LOCK_PARAM_PADDLE);
 		}
 		else if (villageLock == 1) {
@@ -150,7 +150,7 @@ public class PersistentManager {
 		
 		int forrestLock = GetEpisodeLock(touchMode ? FORREST_LOCK_PARAM : FORREST_LOCK_PARAM_PADDLE);
 		
-		if (forrestLock == -1) {
+		if (forrestLock == DEFAULT_PARAM_NO_VALUE) {
 			LockEpisode(touchMode ? FORREST_LOCK_PARAM : FORREST_LOCK_PARAM_PADDLE);
 		}
 		else if (forrestLock == 1) {
@@ -172,7 +172,7 @@ public class PersistentManager {
 		
 		int volcanoLock = GetEpisodeLock(touchMode ? VOLCANO_LOCK_PARAM : VOLCANO_LOCK_PARAM_PADDLE);
 		
-		if (volcanoLock == -1) {
+		if (volcanoLock == DEFAULT_PARAM_NO_VALUE) {
 			LockEpisode(touchMode ? VOLCANO_LOCK_PARAM : VOLCANO_LOCK_PARAM_PADDLE);
 		}
 		else if (volcanoLock == 1) {
@@ -284,7 +284,7 @@ public class PersistentManager {
 	public static float GetBestValue(string episodeNameParam) {
 		float value = PlayerPrefs.GetFloat(episodeNameParam, DEFAULT_FLOAT_PARAM_NO_VALUE);
 		
-		if (value == -1) {
+		if (value == DEFAULT_FLOAT_PARAM_NO_VALUE) {
 			SaveFloatValue(episodeNameParam, 0, false);
 			value = 0;
 		}

@@ -103,7 +103,7 @@ public class GoldBarController : MovingObjectController {
 				MusicManager.GetInstance().PlayIngameSound(ingameMusic.GetClip(IngameMusicStore.IngameSoundType.GOLDBAR_3), 1.0f);
 
 				var comboTextObject = Instantiate (comboTextPrefab, new Vector3 (GScreen.width / 2, GScreen.height / 2, 0), Quaternion.identity) as GameObject; 
-				comboTextObject.GetComponent<ComboTextController> ().Points = 300;
+				comboTextObject.GetComponent<ComboTextController> ().Points = goldBarPoints;
 				comboTextObject.GetComponent<ComboTextController> ().ComboText = "^5WELL DONE !";
 			}
 			
@@ -132,7 +132,7 @@ public class GoldBarController : MovingObjectController {
 
 	void DestroyBar ()
 	{
-		hudManager.PointsToAppend += 300;
+		hudManager.PointsToAppend += goldBarPoints;
 
 		itemSpawnManager.RemoveItem (gameObject);
 
