@@ -20,14 +20,14 @@ public class PlayTests
 		Assert.Equal("G-1", Game.Shown("gravity_level"));
 		Assert.Equal("3", Game.Shown("life_value"));
 
-		float gravity = Physics.gravity.y, force = GameContstants.FORCE_VALUE_;
+		float gravity = Physics.gravity.y, force = GameContstants.FORCE_VALUE;
 		Vector3 at = Game.Ninja().transform.position;
 		Game.Touch(at.x - 30, at.y);
 		Game.Run("wait 0.1");
 		Vector3 velocity = Game.Ninja().rigidbody.velocity;
 		Assert.True(velocity.x > 0 && velocity.y > 0);
 		Assert.Equal(gravity - 1, Physics.gravity.y);
-		Assert.Equal(force + GameContstants.FORCE_INCREMENT_VALUE, GameContstants.FORCE_VALUE_);
+		Assert.Equal(force + GameContstants.FORCE_INCREMENT_VALUE, GameContstants.FORCE_VALUE);
 
 		// a second finger begins on the ninja as the first lifts elsewhere
 		at = Game.Ninja().transform.position;

@@ -26,7 +26,7 @@ public class GameContstants {
 	public static float INIT_FORCE_VALUE = 100000f;
 	public static float MAX_FORCE_VALUE = 700000f;
 	
-	public static float FORCE_VALUE_ = (150000f);
+	public static float FORCE_VALUE = (150000f);
 	
 	public static float FORCE_VALUE_ON_START_VILLAGE = (150000f);
 	public static float FORCE_VALUE_ON_START_FOREST = (160000f);

@@ -116,23 +116,23 @@ public class GameManager : MonoBehaviour, INinjaListener {
         if (Episode == EpisodeType.VILLAGE)
         {
             Physics.gravity = new Vector3(0, GameContstants.INITIAL_GRAVITY_VALUE_VILLAGE, 0);
-            GameContstants.FORCE_VALUE_ = GameContstants.FORCE_VALUE_ON_START_VILLAGE;
+            GameContstants.FORCE_VALUE = GameContstants.FORCE_VALUE_ON_START_VILLAGE;
         }
         else if (Episode == EpisodeType.FORREST)
         {
             Physics.gravity = new Vector3(0, GameContstants.INITIAL_GRAVITY_VALUE_FOREST, 0);
-            GameContstants.FORCE_VALUE_ = GameContstants.FORCE_VALUE_ON_START_FOREST;
+            GameContstants.FORCE_VALUE = GameContstants.FORCE_VALUE_ON_START_FOREST;
         }
         else if (Episode == EpisodeType.VOLCANO)
         {
             Physics.gravity = new Vector3(0, GameContstants.INITIAL_GRAVITY_VALUE_VOLCANO, 0);
-            GameContstants.FORCE_VALUE_ = GameContstants.FORCE_VALUE_ON_START_VOLCANO;
+            GameContstants.FORCE_VALUE = GameContstants.FORCE_VALUE_ON_START_VOLCANO;
         }
         else
         {
             // defult to forrest
             Physics.gravity = new Vector3(0, GameContstants.INITIAL_GRAVITY_VALUE_FOREST, 0);
-            GameContstants.FORCE_VALUE_ = GameContstants.FORCE_VALUE_ON_START_FOREST;
+            GameContstants.FORCE_VALUE = GameContstants.FORCE_VALUE_ON_START_FOREST;
         }
 		
         GravityLevel = 1;

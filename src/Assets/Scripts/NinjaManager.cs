@@ -192,7 +192,7 @@ public class NinjaManager : MonoBehaviour
 		Quaternion forceRotation = Quaternion.AngleAxis(angle, Vector3.forward);
 		Vector3 forceDirection = forceRotation * Vector3.up;
 
-		Vector3 appliedForce = (forceDirection * ( _gravityOff ? GameContstants.FORCE_VALUE_/2.0f: GameContstants.FORCE_VALUE_));
+		Vector3 appliedForce = (forceDirection * ( _gravityOff ? GameContstants.FORCE_VALUE/2.0f: GameContstants.FORCE_VALUE));
 		QueueForce(appliedForce);
 
 		// puff animation
@@ -278,8 +278,8 @@ public class NinjaManager : MonoBehaviour
 	}
 	
 	public float UpdateForce() {
-		GameContstants.FORCE_VALUE_ += GameContstants.FORCE_INCREMENT_VALUE;
-		return GameContstants.FORCE_VALUE_;
+		GameContstants.FORCE_VALUE += GameContstants.FORCE_INCREMENT_VALUE;
+		return GameContstants.FORCE_VALUE;
 	}
 	
 	public void NinjaDrunk() {

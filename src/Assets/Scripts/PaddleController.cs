@@ -74,7 +74,7 @@ public class PaddleController : MonoBehaviour, INinjaListener {
 			Quaternion forceRotation = Quaternion.AngleAxis(angle, Vector3.forward);
 			Vector3 forceDirection = forceRotation * Vector3.up;
 			
-			Vector3 appliedForce = forceDirection * (ninja.GravityOff ? GameContstants.FORCE_VALUE_/2 : GameContstants.FORCE_VALUE_ * 3/4);
+			Vector3 appliedForce = forceDirection * (ninja.GravityOff ? GameContstants.FORCE_VALUE/2 : GameContstants.FORCE_VALUE * 3/4);
 			ninja.QueueForce(appliedForce);
 
 			MusicManager.GetInstance().PlayIngameSound(ingameMusic.GetClip(IngameMusicStore.IngameSoundType.LANTERN), 1f);
