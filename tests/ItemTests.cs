@@ -99,6 +99,7 @@ public class ItemTests
 		GameObject bonus = Spawn(spawner.lanternBonusPrefab, ninja.transform.position);
 		bonus.GetComponent<LanternBonusController>().LanternNum = 3;
 		Game.Run("wait 1.6");
+		Assert.Equal(1, Game.output.ToString().Split("sound: lantern").Length - 1);
 		Assert.Equal(new Vector3(559, 1240, 0), bonus.transform.position);
 		Assert.Equal("3", Game.Shown("lantern_bonus_number"));
 		Assert.NotNull(GameObject.Find("lantern_tutorial(Clone)"));
@@ -119,6 +120,8 @@ public class ItemTests
 		Game.Hold(150, 300);
 		Game.Run("wait 0.1");
 		Assert.Equal(points + 15, Game.Points());
+		Game.Run("wait 1");
+		Assert.Equal(Vector3.one, lanterns[1].transform.localScale);
 	}
 
 	[Fact]
@@ -300,6 +303,8 @@ public class ItemTests
 	{
 		Play("village_game");
 		Game.Hold(400, 300);
+		// no coins in the bar's way
+		SpawnParams.SPAWN_BRONZE = SpawnParams.SPAWN_SILVER = SpawnParams.SPAWN_GOLD = SpawnParams.SPAWN_DIAMOND = 1000;
 		spawner.SpawnGoldBar();
 		spawner.SpawnGoldBar();
 		Assert.Single(GameObject.FindObjectsOfType(typeof(GoldBarController)));
@@ -409,6 +414,15 @@ public class ItemTests
 		cutWaits();
 		Game.Run("wait 0.1");
 		Assert.Equal(new[] { 2, 1, 2, 1, 1, 1, 1 }, kinds.Select(Count));
+
+		// a bronze coin's wait counts each frame once
+		SpawnParams.SPAWN_BRONZE = 0;
+		Engine.Frame();
+		SpawnParams.SPAWN_BRONZE = 0.5f;
+		Game.Run("wait 0.3");
+		Assert.Equal(0.5f, SpawnParams.SPAWN_BRONZE);
+		Game.Run("wait 0.3");
+		Assert.NotEqual(0.5f, SpawnParams.SPAWN_BRONZE);
 	}
 
 	[Fact]
@@ -432,6 +446,7 @@ public class ItemTests
 		Assert.Equal(new[] { "fan", "beer", "fan" }, Spawned(3, cutObstacle, obstacles));
 		Assert.Equal(new[] { "burger", "gravity_off", "burger" }, Spawned(3, cutBonus, bonuses));
 		Assert.StartsWith("brick_platform_", Spawned(1, cutOthers, others)[0]);
+		Assert.InRange(SpawnParams.SPAWN_PLAT, 45, 75);
 
 		Play("volcano_game");
 		Game.Hold(400, 300);

@@ -44,6 +44,7 @@ public class MenuTests
 	public void MainMenuLanternsMoveToTheirScreensAndBack()
 	{
 		Game.Boot("main_menu");
+		Assert.InRange(GameObject.Find("about_button").transform.localPosition.y, 630, 650);
 		Game.Run("press option_button", "wait 1.6");
 		Assert.Equal(800, CameraX());
 		Game.Run("press btn_options_back", "wait 1.1");

@@ -103,7 +103,8 @@ public class PlayTests
 		Game.Run("wait 0.1");
 		Assert.True(coins.All(c => c == null));
 		Assert.NotNull(GameObject.Find("flying_points(Clone)"));
-		Game.Run("wait 1.1");
+		// the combo shows at the manager's next count, within a second
+		Assert.True(Game.Until(() => GameObject.Find("combo_text") != null, 1.1f));
 		Assert.Equal("^7GOOD!", Game.Shown("combo_text"));
 		Assert.Equal("+30!", Game.Shown("combo_points"));
 		Game.Run("wait 2");

@@ -30,7 +30,7 @@ public class FadeAnimator : MonoBehaviour {
 		
 		alpha += Time.deltaTime / duration * direction;
 		if (alpha < 0f) {
-			yield break;
+			alpha = 0f;
 		}
 		sprite.color = new Color(color.r, color.g, color.b, alpha);
 	}

@@ -91,7 +91,7 @@ public class GameManager : MonoBehaviour, INinjaListener {
         {
             if (PortingHelper.isHD())
             {
-                paddle = Instantiate(paddleNormal) as GameObject;
+                paddle = Instantiate(paddleHD) as GameObject;
             }
             else
             {

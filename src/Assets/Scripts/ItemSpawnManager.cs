@@ -113,7 +113,6 @@ public class ItemSpawnManager : MonoBehaviour, INinjaListener, ITouchListener {
 	
 	private void SpawnCashItems(float deltaTime) {
 		bronzeTime += deltaTime;
-		bronzeTime += deltaTime;
 		silverTime += deltaTime;
 		goldTime   += deltaTime;
 		diamondTime+= deltaTime;
@@ -422,7 +421,7 @@ public class ItemSpawnManager : MonoBehaviour, INinjaListener, ITouchListener {
 		
 		if (platformTime > SpawnParams.SPAWN_PLAT) {
 			platformTime = 0;
-			SpawnParams.SPAWN_PLAT = GetRandValue(SpawnParams.SPAWN_PLAT);
+			SpawnParams.SPAWN_PLAT = GetRandValue(SpawnParams.SPAWN_PLAT_DFLT);
 			
 			int r = UnityEngine.Random.Range(0, 30);
 			if (r < 10) {

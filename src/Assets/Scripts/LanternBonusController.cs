@@ -52,7 +52,6 @@ public class LanternBonusController : ItemInBubbleWithActionController {
         if (collision.gameObject.tag == GameContstants.NINJA_TAG_NAME && !collided) {
 			collided = true;
 			DestroyCollider ();
-			MusicManager.GetInstance ().PlayIngameSound(ingameMusic.GetClip(IngameMusicStore.IngameSoundType.LANTERN), 1);
 			bubble.transform.parent = null;
 			Destroy (bubble);
 			doAction = DoItemAction ();

@@ -20,7 +20,6 @@ public class LanternController : AbstractBonusController {
         base.Awake();
         hudManager = GameObject.Find("game_hud").GetComponent<HudManager>();
 		normalScale = PortingHelper.GetLanternScale();
-		normalScale = 1.2f;
 		if(normalScale != 1f) {
 			transform.localScale = new Vector3(normalScale, normalScale, normalScale);
 		}

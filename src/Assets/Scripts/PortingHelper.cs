@@ -132,7 +132,7 @@ public class PortingHelper {
 	
 	public static Vector3 GetAboutLanternPos()
 	{
-		return new Vector3(GScreen.width/2, GScreen.width/2, 0);
+		return new Vector3(GScreen.width/2, GScreen.height/2, 0);
 	}
 	
 	public static Vector3 GetPlayLanternPos()
