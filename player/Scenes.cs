@@ -378,7 +378,7 @@ public static class Scenes
 	static GameObject Platform(int bricks)
 	{
 		GameObject platform = Obj("brick_platform_" + bricks);
-		for (int i = 0; i <= bricks; i++)
+		for (int i = 0; i < bricks; i++)
 		{
 			GameObject brick = S("brick", platform, 80, 40, i * 80);
 			Box(brick, 80, 40);

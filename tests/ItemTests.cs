@@ -286,6 +286,7 @@ public class ItemTests
 		Play("volcano_game");
 		Game.Hold(400, 600);
 		GameObject platform = Spawn(spawner.brickPlatform2Prefab, new Vector3(400, 600, 132));
+		Assert.Equal(2, platform.GetComponentsInChildren<SingleBrickController>().Length);
 		Game.Run("wait 0.04");
 		float x = platform.transform.position.x;
 		Assert.True(x < 0 || x > 800);
